@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Entry : MonoBehaviour
+{
+    private void OnGUI()
+    {
+    }
+}

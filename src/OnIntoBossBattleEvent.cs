@@ -1,0 +1,15 @@
+using UnityEngine;
+using MelsaTec;
+
+/// <summary>
+/// Shares the tile's UnitDefine instance, so stat changes made in battle reach the tile's copy.
+/// </summary>
+public class OnIntoBossBattleEvent : Event
+{
+    public UnitDefine _unitDefine;
+
+    public OnIntoBossBattleEvent(UnitDefine unitDefine)
+    {
+        _unitDefine = unitDefine;
+    }
+}

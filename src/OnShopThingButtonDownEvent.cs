@@ -1,0 +1,15 @@
+using UnityEngine;
+using MelsaTec;
+
+/// <summary>
+/// Passes the button, so handlers read kind, object, count and cost.
+/// </summary>
+public class OnShopThingButtonDownEvent : Event
+{
+    public ShopThingButton _shopThingButton;
+
+    public OnShopThingButtonDownEvent(ShopThingButton stb)
+    {
+        _shopThingButton = stb;
+    }
+}

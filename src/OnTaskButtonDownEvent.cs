@@ -1,0 +1,16 @@
+using UnityEngine;
+using MelsaTec;
+
+/// <summary>
+/// isBoss tells handlers which task list whichTask indexes.
+/// </summary>
+public class OnTaskButtonDownEvent : Event
+{
+    public int whichTask;
+    public bool isBoss;
+    public OnTaskButtonDownEvent(int aTask, bool shibushi)
+    {
+        whichTask = aTask;
+        isBoss = shibushi;
+    }
+}

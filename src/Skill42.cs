@@ -1,0 +1,33 @@
+using System;
+
+public class Skill42 : SkillBase
+{
+    private bool isDoubleAttack;
+    private int addA;
+    private int orgA;
+    public override void OnStartBattle(ref int arg1, ref int arg2, Action Act)
+    {
+        orgA = user.atk;
+        addA = (int)(user.atk * 0.6f);
+    }
+
+    public override void OnAfterAttack()
+    {
+        if (isDoubleAttack)
+        {
+            user.atk = orgA;
+        }
+        // Alternates on each attack: every second attack adds 60% of the battle-start atk (100
+        // becomes 160), and atk is then restored to orgA.
+        isDoubleAttack = !isDoubleAttack;
+    }
+
+    public override void OnStartAttack()
+    {
+        if (isDoubleAttack)
+        {
+            user.atk += addA;
+        }
+    }
+
+}
