@@ -2,6 +2,7 @@
 */ 
 using UnityEngine;
 using UnityEngine.UI;
+using CanvasBasedScripts.GameScene;
 
 public class BuildPlayerPanel : BasePanel
 {

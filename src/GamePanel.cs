@@ -3,6 +3,7 @@ using System.Collections;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using DG.Tweening;
+using CanvasBasedScripts.GameScene;
 
 /// <summary>
 /// Main game screen: map grid, normal and boss battles, inventory menus, shops, events, quests,

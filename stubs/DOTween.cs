@@ -1,0 +1,91 @@
+// Stand-in for DOTween (DG.Tweening): the transform tweens the game uses. A tween moves its target
+// every frame by scaled time, ends exactly on its end value (a shake on the scale it began with),
+// then calls OnComplete once; a tween whose target is destroyed stops silently.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace DG.Tweening;
+
+public delegate void TweenCallback();
+
+public enum Ease { Unset, Linear, InBack, OutQuad }
+
+public class Tween
+{
+    internal static List<Tween> all = new List<Tween>();
+    internal Transform target;
+    internal int kind; // 0 move, 1 local move, 2 local move y, 3 shake scale
+    internal Vector3 from, to;
+    internal float duration, elapsed, strength;
+    internal int vibrato;
+    internal Ease ease = Ease.OutQuad;
+    internal TweenCallback onComplete;
+
+    internal static void Tick()
+    {
+        foreach (Tween t in all.ToArray())
+        {
+            if (t.target == null) { all.Remove(t); continue; }
+            t.elapsed += Time.deltaTime;
+            float p = t.duration <= 0 ? 1 : Math.Min(1f, t.elapsed / t.duration);
+            t.Apply(p);
+            if (p < 1) continue;
+            all.Remove(t);
+            if (t.onComplete != null)
+            {
+                try { t.onComplete(); }
+                catch (Exception e) { UnityEngine.Debug.LogError(e); }
+            }
+        }
+    }
+
+    void Apply(float p)
+    {
+        if (kind == 3)
+        {
+            float s = strength * (1 - p) * (float)Math.Cos(p * vibrato * Math.PI * 2);
+            target.localScale = p >= 1 ? from : from + new Vector3(s, s, s);
+            return;
+        }
+        Vector3 v = p >= 1 ? to : from + (to - from) * Eval(p);
+        if (kind == 0) target.position = v;
+        else if (kind == 1) target.localPosition = v;
+        else target.localPosition = new Vector3(target.localPosition.x, v.y, target.localPosition.z);
+    }
+
+    float Eval(float p)
+    {
+        if (ease == Ease.Linear) return p;
+        if (ease == Ease.InBack) return p * p * (2.70158f * p - 1.70158f);
+        return 1 - (1 - p) * (1 - p);
+    }
+}
+
+public class Tweener : Tween { }
+
+public static class TweenSettingsExtensions
+{
+    public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
+    public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
+}
+
+public static class ShortcutExtensions
+{
+    static Tweener Make(Transform target, int kind, Vector3 from, Vector3 to, float duration)
+    {
+        Tweener t = new Tweener { target = target, kind = kind, from = from, to = to, duration = duration };
+        Tween.all.Add(t);
+        return t;
+    }
+    public static Tweener DOMove(this Transform target, Vector3 endValue, float duration) => Make(target, 0, target.position, endValue, duration);
+    public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration) => Make(target, 1, target.localPosition, endValue, duration);
+    public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration) => Make(target, 2, target.localPosition, new Vector3(0, endValue, 0), duration);
+    public static Tweener DOShakeScale(this Transform target, float duration, float strength, int vibrato, float randomness, bool fadeOut)
+    {
+        Tweener t = Make(target, 3, target.localScale, target.localScale, duration);
+        t.strength = strength;
+        t.vibrato = vibrato;
+        return t;
+    }
+}
