@@ -62,6 +62,21 @@ public sealed class Play : IDisposable
             "click Canvas/GamePanel CloseNewPlayerPanel", "click Canvas/GamePanel/TalentPanel/Choice" + talent + " OnThisButtonDown");
     }
 
+    /// <summary>The path of the first active map cell whose component is exactly T, or null.</summary>
+    public string Cell<T>() where T : PlaceButton
+    {
+        Transform cells = Panel.buttonsMon;
+        for (int i = 0; i < cells.childCount; i++)
+        {
+            PlaceButton cell = cells.GetChild(i).GetComponent<PlaceButton>();
+            if (cells.GetChild(i).gameObject.activeSelf && cell != null && cell.GetType() == typeof(T))
+            {
+                return "Canvas/GamePanel/Map/LayOut/Buttons/" + i;
+            }
+        }
+        return null;
+    }
+
     public GameObject Find(string path)
     {
         return Game.Find(path);
