@@ -1,0 +1,156 @@
+using MelsaTec;
+using UnityEngine;
+using Xunit;
+
+public class MenuTests
+{
+    [Fact]
+    public void LaunchSignsInStartsTheSdksAndTheMenuPlaysMusic()
+    {
+        using Play play = new Play();
+        play.Game.Run(1.9f);
+        Assert.True(InterfaceManager.interfaceManagerInsta.isAntiAddictionUIKitSuccess);
+        Assert.Contains("[Android] InitSDK(5000001)", play.Screen.ToString());
+        Assert.Contains("[Android] InitAd(900000001)", play.Screen.ToString());
+        Assert.Contains("[Umeng] start program-umeng", play.Screen.ToString());
+        Assert.Contains("StartLoadPanel", play.Look());
+        play.Game.Run(0.2f);
+        Assert.Contains("ManuPanel[", play.Look());
+        Assert.Equal("BGM", AudioSourceMagager.Instance.audioSources[0].clip.name);
+        Assert.True(AudioSourceMagager.Instance.audioSources[0].isPlaying);
+    }
+
+    [Fact]
+    public void SignInGateRefusesUntilSignedInAndItsDialogQuitsOrRetries()
+    {
+        using Play play = new Play();
+        play.Do("wait 3");
+        InterfaceManager.interfaceManagerInsta.isAntiAddictionUIKitSuccess = false;
+        InterfaceManager.interfaceManagerInsta.clientID = "";
+        play.Do("click Canvas/ManuPanel OnStartGameButtonDown");
+        Assert.Contains("ManuPanel[", play.Look());
+        Assert.Contains("请完成防沉迷实名认证", play.Look("Canvas/Dialog"));
+        play.Do("click Canvas/Dialog OnButtonDown 1");
+        Assert.Contains("重新认证", play.Look("Canvas/Dialog"));
+        InterfaceManager.interfaceManagerInsta.clientID = "program-client";
+        play.Do("click Canvas/Dialog OnButtonDown 1", "click Canvas/ManuPanel OnLoadGameButtonDown");
+        Assert.True(InterfaceManager.interfaceManagerInsta.isAntiAddictionUIKitSuccess);
+        Assert.DoesNotContain("Dialog", play.Look());
+        InterfaceManager.interfaceManagerInsta.clientID = "";
+        InterfaceManager.interfaceManagerInsta.isAntiAddictionUIKitSuccess = false;
+        play.Do("click Canvas/ManuPanel OnExitButtonDown", "click Canvas/Dialog OnButtonDown 0");
+        Assert.True(play.Game.Quit);
+    }
+
+    [Theory]
+    [InlineData("OnStartGameButtonDown", 0.9f)]
+    [InlineData("OnStartHardGameButtonDown", 1.0f)]
+    [InlineData("OnStartDiYuGameButtonDown", 1.1f)]
+    public void NewGameAtEachDifficulty(string button, float hard)
+    {
+        using Play play = new Play();
+        play.Do("wait 3", "click Canvas/ManuPanel " + button);
+        Assert.Equal(hard, PlayerPrefs.GetFloat("IsHard"));
+        Assert.Equal(1, play.Model.playerlevel);
+        Assert.Equal(play.Panel.playerMaxHp, play.Panel.playerBattleUseHp);
+        Assert.Equal(0, play.Model.nowMap);
+        Assert.Contains("丛林腹地", play.Log);
+        Assert.True(PlayerPrefs.HasKey("Data"));
+        // Every enemy of map 0 is one of its four types, its atk within the ±10% roll times the difficulty.
+        for (int i = 0; i < play.Panel.buttonsMon.childCount; i++)
+        {
+            EnemyButton enemy = play.Panel.buttonsMon.GetChild(i).GetComponent<EnemyButton>();
+            if (enemy == null)
+            {
+                continue;
+            }
+            UnitDefine type = play.Model.unitDefines[enemy._unitDefine.unitID];
+            Assert.InRange(enemy._unitDefine.unitID, 0, 3);
+            Assert.InRange(enemy._unitDefine.atk, (int)(type.atk * 0.9f * hard) - 1, (int)(type.atk * 1.1f * hard) + 1);
+        }
+    }
+
+    [Fact]
+    public void FirstPlayGuideNameAndStartingTalent()
+    {
+        using Play play = new Play();
+        play.Do("wait 3", "click Canvas/ManuPanel OnStartGameButtonDown");
+        Assert.True(play.Shown(17));
+        play.Do("click Canvas/GamePanel HideFirstPlay");
+        Assert.DoesNotContain("GuidePanel", play.Look("Canvas/GamePanel"));
+        play.Do("click Canvas/GamePanel CloseNewPlayerPanel");
+        Assert.True(play.Shown(15));
+        Assert.False(play.Shown(12));
+        play.Do("set Canvas/GamePanel/NamePanel/NameField 阿飞", "click Canvas/GamePanel CloseNewPlayerPanel");
+        Assert.False(play.Shown(15));
+        Assert.Equal("阿飞", PlayerPrefs.GetString("PlayerName"));
+        Assert.Equal("阿飞", play.Panel.mapPlayerNameText.text);
+        Assert.Equal("阿飞", play.Panel.battlePlayerNameText.text);
+        Assert.Equal("阿飞", play.Panel.bossBattlePlayerNameText.text);
+        Assert.True(play.Shown(12));
+        Assert.Equal(new[] { 33, 34, 35 }, System.Array.ConvertAll(play.Panel.telentButtons, b => b.whichTelent));
+        play.Do("click Canvas/GamePanel/TalentPanel/Choice1 OnThisButtonDown");
+        Assert.True(play.Model.skills[34]);
+        Assert.Equal(34, play.Model.mySkill._id);
+        Assert.False(play.Shown(12));
+        play.Do("click Canvas/GamePanel BackToManuButtonDown", "click Canvas/ManuPanel OnStartGameButtonDown");
+        Assert.False(play.Shown(17));
+    }
+
+    [Fact]
+    public void ContinueRebuildsTheSavedRunAfterARestart()
+    {
+        using Play play = new Play();
+        play.Do("wait 3", "click Canvas/ManuPanel OnLoadGameButtonDown");
+        Assert.Contains("ManuPanel[", play.Look());
+        play.NewGame(name: "阿飞");
+        Model model = play.Model;
+        model.nowMap = model.maxMap = 2;
+        model.money = 321;
+        model.gold = 12;
+        model.setp = 40;
+        model.totalMonsterKillnum = 17;
+        model.playerlevel = 6;
+        model.weapens[3] = 2;
+        model.myWeapon = model.weaponDefines[3];
+        model.tools[1] = 4;
+        play.Panel.playerBattleUseHp = 77;
+        play.Do("click Canvas/GamePanel LeaveGameButtonDown");
+        Assert.True(play.Game.Quit);
+
+        using Play again = play.Restart();
+        again.Do("wait 3", "click Canvas/ManuPanel OnLoadGameButtonDown");
+        Model loaded = again.Model;
+        Assert.Equal(new[] { 2, 2, 321, 12, 40, 17, 6, 77, 2, 4 }, new[] { loaded.nowMap, loaded.maxMap, loaded.money, loaded.gold,
+            loaded.setp, loaded.totalMonsterKillnum, loaded.playerlevel, again.Panel.playerBattleUseHp, loaded.weapens[3], loaded.tools[1] });
+        Assert.Equal(3, loaded.myWeapon._id);
+        Assert.Equal(33, loaded.mySkill._id);
+        Assert.Contains("死亡峡谷", again.Log);
+        Assert.Equal("321", again.Panel.moneyText.text);
+        Assert.Equal("阿飞", again.Panel.mapPlayerNameText.text);
+    }
+
+    [Fact]
+    public void BackToMenuSavesAndLeavesNoListenerBehind()
+    {
+        using Play play = new Play();
+        play.NewGame();
+        play.Model.money = 55;
+        play.Do("click Canvas/GamePanel BackToManuButtonDown");
+        Assert.Contains("ManuPanel[", play.Look());
+        Assert.Contains("\"money\":55", PlayerPrefs.GetString("Data"));
+        int map = play.Model.nowMap;
+        EventDispatcher.Instance.Raise(new OnExitEvent());
+        EventDispatcher.Instance.Raise(new IntoQuanShui());
+        Assert.Equal(map, play.Model.nowMap);
+    }
+
+    [Fact]
+    public void ExitQuitsAndLogsOutOfTheSignIn()
+    {
+        using Play play = new Play();
+        play.Do("wait 3", "click Canvas/ManuPanel OnExitButtonDown");
+        Assert.True(play.Game.Quit);
+        Assert.Contains("[Android] AntiAddictionUIKitlogout", play.Screen.ToString());
+    }
+}
