@@ -209,6 +209,12 @@ namespace Example
                 return;
             }
             StringBuilder line = new StringBuilder(new string(' ', depth * 2) + "[" + index + "] " + item.name);
+            Vector2 size = ((RectTransform)item.transform).sizeDelta;
+            if (size.x != 100 || size.y != 100)
+            {
+                // A bar such as an HP bar shows its fill as its size.
+                line.Append(string.Format(CultureInfo.InvariantCulture, " size={0:0.#}x{1:0.#}", size.x, size.y));
+            }
             foreach (Component component in item.GetComponents<Component>())
             {
                 switch (component)
