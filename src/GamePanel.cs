@@ -1648,12 +1648,12 @@ public class GamePanel : BasePanel
     public void HealPlayer(OnPlayerButtonDownEvent e)
     {
         if (Commond.Instance.model.tools.Length <= 0
-           || Commond.Instance.model.tools == null || Commond.Instance.model.myTool == null)
+           || Commond.Instance.model.tools == null)
         {
             showWordText.text += "\n你已经没有可以食用的道具了。";
             return;
         }
-        if (Commond.Instance.model.tools[Commond.Instance.model.myTool._id] > 0 && Commond.Instance.model.myTool._id < 29)
+        if (Commond.Instance.model.myTool != null && Commond.Instance.model.tools[Commond.Instance.model.myTool._id] > 0 && Commond.Instance.model.myTool._id < 29)
         {
             EatThing(Commond.Instance.model.myTool);
             return;
@@ -1745,7 +1745,7 @@ public class GamePanel : BasePanel
                 // still in stock. If none is left, the check mark is parked off-screen.
                 int whereMyTool = haveThing.Count - 1;
                 Commond.Instance.model.myTool = Commond.Instance.model.toolDefines[haveThing[whereMyTool]];
-                gouZi[3].transform.position = toolButtonMon.GetChild(haveThing[whereMyTool]).position;
+                gouZi[3].SetParent(toolButtonMon.GetChild(haveThing[whereMyTool]), false);
             }
             else
             {
@@ -1788,7 +1788,7 @@ public class GamePanel : BasePanel
                 }
                 int whereMyTool = haveThing.Count - 1;
                 Commond.Instance.model.myTool = Commond.Instance.model.toolDefines[haveThing[whereMyTool]];
-                gouZi[3].transform.position = toolButtonMon.GetChild(haveThing[whereMyTool]).position;
+                gouZi[3].SetParent(toolButtonMon.GetChild(haveThing[whereMyTool]), false);
             }
             else
             {
