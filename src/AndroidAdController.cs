@@ -34,6 +34,7 @@ public class AndroidAdController : MonoBehaviour
             // If native code reaches the callbacks by object name through UnitySendMessage, this
             // name must stay unchanged.
             temp.name = "CSJAdController";
+            DontDestroyOnLoad(temp);
             csjAdControllerInsta = temp.AddComponent<AndroidAdController>();
         }
 
