@@ -3311,7 +3311,7 @@ public class GamePanel : BasePanel
         {
             demoText.text = "-" + hurt.ToString();
         }
-        if (playerBattleUseHp <= hurt)
+        if (playerBattleUseHp <= 0)
         {
             OnPlayerDead();
         }
@@ -3918,7 +3918,7 @@ public class GamePanel : BasePanel
             {
                 demoText.text = "-" + damage.ToString();
             }
-            if (playerBattleUseHp <= damage)
+            if (playerBattleUseHp <= 0)
             {
                 OnPlayerDead();
             }
