@@ -49,13 +49,13 @@ public class DuBoJiPanel : MonoBehaviour
                 Text t = item.GetComponentInChildren<Text>();   //文本
                 if (t != null)
                 {
-                    // Odds out of 100: id 1 13% (5 + 8), 6 25%, 5 22%, 4 18%, 3 12%, 2 10%. No
-                    // roll yields 0.
+                    // Odds out of 100: id 0 ("777") 5%, 6 25%, 5 22%, 4 18%, 3 12%, 2 10%, 1
+                    // 8%.
                     int rand = Random.Range(0, 100);
                     int itemName;
                     if (rand < 5)
                     {
-                        itemName = 1;
+                        itemName = 0;
                     }
                     else if (rand < 30)
                     {
