@@ -876,7 +876,7 @@ public class GamePanel : BasePanel
             enemySkill.OnStartBattle(ref enemyUnitDefine.Hp, ref enemyMaxHp, () =>
            {
                float enemHpRate = enemyUnitDefine.Hp / (float)enemyMaxHp;
-               EnemeyBossBloodBar.sizeDelta = new Vector2(400 * enemHpRate, 400);
+               EnemeyBossBloodBar.sizeDelta = new Vector2(960 * enemHpRate, 100);
            });
         }
 
@@ -1254,7 +1254,7 @@ public class GamePanel : BasePanel
             GetNewItemBoss();
             // nowBoss moves only in order. Beating the boss of map nowBoss + 1 raises it, while
             // beating an earlier map's boss again, or a challenge boss, leaves it unchanged.
-            if (Commond.Instance.model.nowMap == Commond.Instance.model.nowBoss + 1)
+            if (enemyUnitDefine.unitID < 28 && Commond.Instance.model.nowMap == Commond.Instance.model.nowBoss + 1)
             {
                 Commond.Instance.model.nowBoss++;
             }
@@ -2120,7 +2120,7 @@ public class GamePanel : BasePanel
                 whichLevelText = 40;
                 break;
             case 5:
-                whichLevelText = 501;
+                whichLevelText = 50;
                 break;
 
         }
@@ -3692,7 +3692,7 @@ public class GamePanel : BasePanel
             enemySkill.OnStartBattle(ref enemyUnitDefine.Hp, ref enemyMaxHp, () =>
              {
                  float enemHpRate = enemyUnitDefine.Hp / (float)enemyMaxHp;
-                 EnemeyBossBloodBar.sizeDelta = new Vector2(400 * enemHpRate, 400);
+                 EnemeyBossBloodBar.sizeDelta = new Vector2(960 * enemHpRate, 100);
              });
         }
         yield return new WaitForSeconds(0.05f);
