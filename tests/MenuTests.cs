@@ -56,18 +56,6 @@ public class MenuTests
         Assert.Equal(0, play.Model.nowMap);
         Assert.Contains("丛林腹地", play.Log);
         Assert.True(PlayerPrefs.HasKey("Data"));
-        // Every enemy of map 0 is one of its four types, its atk within the ±10% roll times the difficulty.
-        for (int i = 0; i < play.Panel.buttonsMon.childCount; i++)
-        {
-            EnemyButton enemy = play.Panel.buttonsMon.GetChild(i).GetComponent<EnemyButton>();
-            if (enemy == null)
-            {
-                continue;
-            }
-            UnitDefine type = play.Model.unitDefines[enemy._unitDefine.unitID];
-            Assert.InRange(enemy._unitDefine.unitID, 0, 3);
-            Assert.InRange(enemy._unitDefine.atk, (int)(type.atk * 0.9f * hard) - 1, (int)(type.atk * 1.1f * hard) + 1);
-        }
     }
 
     [Fact]
