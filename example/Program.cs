@@ -87,7 +87,7 @@ namespace Example
                         return !Quit;
                 }
             }
-            catch (Exception e) when (e is not TargetInvocationException)
+            catch (Exception e)
             {
                 output.WriteLine("error: " + e.Message);
                 return !Quit;
