@@ -23,8 +23,11 @@ namespace Example
             this.output = output;
         }
 
-        /// <summary>Registers scenes 0 to 3, loads scene 0 and runs its first frame.</summary>
-        public void Launch(int? seed)
+        /// <summary>
+        /// Registers scenes 0 to 3, loads scene 0 with that sign-in client id and runs its first
+        /// frame and the next, in which the SDKs answer.
+        /// </summary>
+        public void Launch(int? seed, string clientID = "program-client")
         {
             Host.Reset();
             if (seed.HasValue)
@@ -38,7 +41,7 @@ namespace Example
                 GameObject managerObject = new GameObject("InterfaceManager");
                 managerObject.SetActive(false);
                 InterfaceManager manager = managerObject.AddComponent<InterfaceManager>();
-                manager.clientID = "program-client";
+                manager.clientID = clientID;
                 manager.groMoreAppId_Android = "5000001";
                 manager.groMoreRewardAdId_Android = "900000001";
                 manager.umengId_Android = "program-umeng";
@@ -50,6 +53,7 @@ namespace Example
                 Host.RegisterScene(i, () => new GameObject("Canvas"));
             }
             UnityEngine.SceneManagement.SceneManager.LoadScene(0);
+            Host.Step(FrameTime);
             Host.Step(FrameTime);
         }
 
@@ -255,8 +259,9 @@ namespace Example
         {
             Console.OutputEncoding = Encoding.UTF8;
             int seedIndex = Array.IndexOf(args, "--seed");
+            int clientIndex = Array.IndexOf(args, "--client-id");
             Game game = new Game(Console.Out);
-            game.Launch(seedIndex >= 0 ? int.Parse(args[seedIndex + 1]) : null);
+            game.Launch(seedIndex >= 0 ? int.Parse(args[seedIndex + 1]) : null, clientIndex >= 0 ? args[clientIndex + 1] : "program-client");
             string line;
             while (!game.Quit && (line = Console.ReadLine()) != null)
             {

@@ -21,24 +21,19 @@ public class MenuTests
     }
 
     [Fact]
-    public void SignInGateRefusesUntilSignedInAndItsDialogQuitsOrRetries()
+    public void SignInGateRefusesAnEmptyClientIdAndItsDialogRetriesOrQuits()
     {
-        using Play play = new Play();
-        play.Do("wait 3");
-        InterfaceManager.interfaceManagerInsta.isAntiAddictionUIKitSuccess = false;
-        InterfaceManager.interfaceManagerInsta.clientID = "";
-        play.Do("click Canvas/ManuPanel OnStartGameButtonDown");
-        Assert.Contains("ManuPanel[", play.Look());
+        using Play play = new Play(clientID: "");
         Assert.Contains("请完成防沉迷实名认证", play.Look("Canvas/Dialog"));
+        play.Do("wait 3", "click Canvas/ManuPanel OnStartGameButtonDown", "click Canvas/ManuPanel OnStartHardGameButtonDown",
+            "click Canvas/ManuPanel OnStartDiYuGameButtonDown", "click Canvas/ManuPanel OnLoadGameButtonDown");
+        Assert.Contains("ManuPanel[", play.Look());
+        Assert.Equal(4, play.Look("Canvas").Split("] Dialog ").Length - 1);
         play.Do("click Canvas/Dialog OnButtonDown 1");
-        Assert.Contains("重新认证", play.Look("Canvas/Dialog"));
-        InterfaceManager.interfaceManagerInsta.clientID = "program-client";
-        play.Do("click Canvas/Dialog OnButtonDown 1", "click Canvas/ManuPanel OnLoadGameButtonDown");
-        Assert.True(InterfaceManager.interfaceManagerInsta.isAntiAddictionUIKitSuccess);
-        Assert.DoesNotContain("Dialog", play.Look());
-        InterfaceManager.interfaceManagerInsta.clientID = "";
-        InterfaceManager.interfaceManagerInsta.isAntiAddictionUIKitSuccess = false;
-        play.Do("click Canvas/ManuPanel OnExitButtonDown", "click Canvas/Dialog OnButtonDown 0");
+        Assert.Equal(4, play.Look("Canvas").Split("] Dialog ").Length - 1);
+        Assert.Equal(6, play.Screen.ToString().Split("[Android] AntiAddictionUIKitInit(, ").Length - 1);
+        Assert.False(InterfaceManager.interfaceManagerInsta.isAntiAddictionUIKitSuccess);
+        play.Do("click Canvas/Dialog OnButtonDown 0");
         Assert.True(play.Game.Quit);
     }
 

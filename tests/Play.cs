@@ -17,7 +17,7 @@ public sealed class Play : IDisposable
     public readonly Game Game;
     public readonly string Prefs;
 
-    public Play(int seed = 1, string prefs = null)
+    public Play(int seed = 1, string prefs = null, string clientID = "program-client")
     {
         Prefs = prefs ?? Path.GetTempFileName();
         if (prefs == null)
@@ -31,7 +31,7 @@ public sealed class Play : IDisposable
         AdController.adControllerInsta = new AdController();
         Console.SetOut(Screen);
         Game = new Game(Screen);
-        Game.Launch(seed);
+        Game.Launch(seed, clientID);
     }
 
     /// <summary>The same install started again: its PlayerPrefs file is kept.</summary>
