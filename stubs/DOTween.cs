@@ -7,9 +7,7 @@ using UnityEngine;
 
 namespace DG.Tweening;
 
-public delegate void TweenCallback();
-
-public enum Ease { Unset, Linear, InBack, OutQuad }
+public enum Ease { Linear, InBack }
 
 public class Tween
 {
@@ -19,8 +17,11 @@ public class Tween
     internal Vector3 from, to;
     internal float duration, elapsed, strength;
     internal int vibrato;
-    internal Ease ease = Ease.OutQuad;
-    internal TweenCallback onComplete;
+    internal Ease ease;
+    internal Action onComplete;
+
+    public Tween SetEase(Ease ease) { this.ease = ease; return this; }
+    public Tween OnComplete(Action action) { onComplete = action; return this; }
 
     internal static void Tick()
     {
@@ -54,36 +55,25 @@ public class Tween
         else target.localPosition = new Vector3(target.localPosition.x, v.y, target.localPosition.z);
     }
 
-    float Eval(float p)
-    {
-        if (ease == Ease.Linear) return p;
-        if (ease == Ease.InBack) return p * p * (2.70158f * p - 1.70158f);
-        return 1 - (1 - p) * (1 - p);
-    }
+    // InBack pulls back a little before it goes; without an ease a tween runs linear.
+    float Eval(float p) => ease == Ease.InBack ? p * p * (2.70158f * p - 1.70158f) : p;
 }
 
-public class Tweener : Tween { }
-
-public static class TweenSettingsExtensions
+/// <summary>The tweens a transform starts.</summary>
+public static class TransformTweens
 {
-    public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
-    public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
-}
-
-public static class ShortcutExtensions
-{
-    static Tweener Make(Transform target, int kind, Vector3 from, Vector3 to, float duration)
+    static Tween Make(Transform target, int kind, Vector3 from, Vector3 to, float duration)
     {
-        Tweener t = new Tweener { target = target, kind = kind, from = from, to = to, duration = duration };
+        Tween t = new Tween { target = target, kind = kind, from = from, to = to, duration = duration };
         Tween.all.Add(t);
         return t;
     }
-    public static Tweener DOMove(this Transform target, Vector3 endValue, float duration) => Make(target, 0, target.position, endValue, duration);
-    public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration) => Make(target, 1, target.localPosition, endValue, duration);
-    public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration) => Make(target, 2, target.localPosition, new Vector3(0, endValue, 0), duration);
-    public static Tweener DOShakeScale(this Transform target, float duration, float strength, int vibrato, float randomness, bool fadeOut)
+    public static Tween DOMove(this Transform target, Vector3 endValue, float duration) => Make(target, 0, target.position, endValue, duration);
+    public static Tween DOLocalMove(this Transform target, Vector3 endValue, float duration) => Make(target, 1, target.localPosition, endValue, duration);
+    public static Tween DOLocalMoveY(this Transform target, float endValue, float duration) => Make(target, 2, target.localPosition, new Vector3(0, endValue, 0), duration);
+    public static Tween DOShakeScale(this Transform target, float duration, float strength, int vibrato, float randomness, bool fadeOut)
     {
-        Tweener t = Make(target, 3, target.localScale, target.localScale, duration);
+        Tween t = Make(target, 3, target.localScale, target.localScale, duration);
         t.strength = strength;
         t.vibrato = vibrato;
         return t;

@@ -16,7 +16,6 @@ namespace UnityEngine;
 public static class Time
 {
     public static float deltaTime { get; internal set; }
-    public static float time => (float)Host.now;
     public static float timeScale { get; set; } = 1;
 }
 
@@ -36,7 +35,7 @@ public static class Debug
     public static void LogError(object message) { Console.WriteLine("ERROR: " + message); }
 }
 
-public enum SystemLanguage { Chinese, English, ChineseSimplified, ChineseTraditional, Unknown }
+public enum SystemLanguage { Chinese, English, ChineseSimplified, ChineseTraditional }
 
 public static class Application
 {
@@ -63,7 +62,6 @@ public static class Application
 public static class Screen
 {
     public static int width => 1080;
-    public static int height => 1920;
 }
 
 public static class SystemInfo
@@ -74,11 +72,7 @@ public static class SystemInfo
     }
 }
 
-public enum KeyCode
-{
-    None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32,
-    A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
-}
+public enum KeyCode { U }
 
 public static class Input
 {

@@ -59,7 +59,7 @@ public static class Host
             invokes.Remove(i);
             if (i.b == null) continue;
             MethodInfo m = Method(i.b.GetType(), i.m, 0);
-            if (m == null) Debug.LogError("Trying to Invoke method: " + i.b.GetType().Name + "." + i.m + " couldn't be called.");
+            if (m == null) Debug.LogError("Invoke: " + i.b.GetType().Name + " has no method " + i.m);
             else Invoke(i.b, m, null);
         }
         foreach (Coroutine c in routines.ToArray())
@@ -149,7 +149,6 @@ public static class Host
         Component c = o as Component;
         if (o is GameObject) Kill((GameObject)o);
         else if (c == null) o.destroyed = true;
-        else if (c is Transform) Debug.LogError("Destroying the transform component is not permitted.");
         else
         {
             MonoBehaviour b = c as MonoBehaviour;
@@ -246,7 +245,7 @@ public static class Host
     {
         if (!b.go.activeInHierarchy)
         {
-            Debug.LogError("Coroutine couldn't be started because the game object '" + b.name + "' is inactive!");
+            Debug.LogError("StartCoroutine: " + b.name + " is not active, so the coroutine does not run");
             return null;
         }
         Coroutine c = new Coroutine { it = it, owner = b };
@@ -275,7 +274,7 @@ public static class Host
     internal static T Clone<T>(T original, Transform parent) where T : Object
     {
         GameObject src = GO(original);
-        if (src == null) throw new ArgumentException("The Object you want to instantiate is null.");
+        if (src == null) throw new ArgumentException("Instantiate was given no object");
         if (src.view == null) throw new NotSupportedException("Only prefabs loaded from views can be instantiated: " + src.name);
         GameObject root = View.Build(src.view);
         root.name = src.name + "(Clone)";

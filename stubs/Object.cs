@@ -36,9 +36,9 @@ public sealed class GameObject : Object
     internal RectTransform rt;
     internal bool self = true, keep, inert, dying;
     internal string view; // a prefab's JSON view, which Instantiate builds anew
-    public string tag = "Untagged";
+    internal string tag;
 
-    public GameObject() : this("New Game Object") { }
+    public GameObject() : this("") { }
     public GameObject(string name) : this(name, false) { }
     // inert: a prefab template or a copy being built; outside any scene, no life cycle.
     internal GameObject(string name, bool inert)
@@ -53,7 +53,7 @@ public sealed class GameObject : Object
 
     public Transform transform => rt;
     public bool activeSelf => self;
-    public bool activeInHierarchy => self && !inert && !dying && (rt.up == null || rt.up.go.activeInHierarchy);
+    internal bool activeInHierarchy => self && !inert && !dying && (rt.up == null || rt.up.go.activeInHierarchy);
     public void SetActive(bool value) { if (self != value) { self = value; Host.Refresh(this); } }
 
     public T AddComponent<T>() where T : Component { return (T)Add(typeof(T)); }
@@ -98,7 +98,7 @@ public sealed class GameObject : Object
             MethodInfo m = Host.Method(c.GetType(), methodName, 0);
             if (m != null) { any = true; Host.Invoke(c, m, null); }
         }
-        if (!any) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        if (!any) Debug.LogError("SendMessage: nothing on " + name + " takes " + methodName);
     }
 }
 
@@ -107,10 +107,9 @@ public class Component : Object
     internal GameObject go;
     public GameObject gameObject => go;
     public Transform transform => go.rt;
-    public string tag { get { return go.tag; } set { go.tag = value; } }
+    public string tag => go.tag;
     public override string name { get { return go.name; } set { go.name = value; } }
     public T GetComponent<T>() => go.GetComponent<T>();
-    public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
 }
 
 public class Behaviour : Component { }
@@ -122,8 +121,7 @@ public class MonoBehaviour : Behaviour
     public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time); }
 }
 
-public class YieldInstruction { }
-public sealed class Coroutine : YieldInstruction
+public sealed class Coroutine
 {
     internal IEnumerator it;
     internal MonoBehaviour owner;
@@ -132,12 +130,12 @@ public sealed class Coroutine : YieldInstruction
     internal object wait; // null: next frame, or a WaitForSeconds / WaitForEndOfFrame
     internal double wake;
 }
-public sealed class WaitForSeconds : YieldInstruction
+public sealed class WaitForSeconds
 {
     internal float seconds;
     public WaitForSeconds(float seconds) { this.seconds = seconds; }
 }
-public sealed class WaitForEndOfFrame : YieldInstruction { }
+public sealed class WaitForEndOfFrame { }
 
 [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 public sealed class RequireComponent : Attribute

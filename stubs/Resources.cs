@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's assets: Resources.Load from the output's Resources/ folder
 // (TextAsset, AudioClip, GameObject views in JSON), AudioSource that plays nothing, BoxCollider2D.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -55,19 +54,16 @@ public static class Resources
             }
             return g as T;
         }
-        string found = t == typeof(AudioClip) ? Find(path, ".wav") : t == typeof(TextAsset) ? Find(path, ".csv", ".txt") : null;
+        string found = t == typeof(AudioClip) ? Find(path, ".wav") : t == typeof(TextAsset) ? Find(path, ".csv") : null;
         if (found == null) return null;
         if (t == typeof(AudioClip)) return new AudioClip { name = Path.GetFileNameWithoutExtension(found) } as T;
         return new TextAsset { name = Path.GetFileNameWithoutExtension(found), text = File.ReadAllText(found) } as T;
     }
 
-    static string Find(string path, params string[] extensions)
+    static string Find(string path, string extension)
     {
-        string full = Path.Combine(AppContext.BaseDirectory, "Resources", path);
-        foreach (string e in extensions) if (File.Exists(full + e)) return full + e;
-        string dir = Path.GetDirectoryName(full);
-        if (Directory.Exists(dir)) foreach (string f in Directory.GetFiles(dir, Path.GetFileName(full) + ".*")) return f;
-        return null;
+        string full = Path.Combine(AppContext.BaseDirectory, "Resources", path + extension);
+        return File.Exists(full) ? full : null;
     }
 }
 
@@ -93,7 +89,6 @@ static class View
         JsonElement v;
         GameObject g = new GameObject(e.TryGetProperty("name", out v) ? v.GetString() : "GameObject", true);
         if (parent != null) { g.rt.up = parent.rt; parent.rt.kids.Add(g); }
-        if (e.TryGetProperty("active", out v)) g.self = v.GetBoolean();
         if (e.TryGetProperty("tag", out v)) g.tag = v.GetString();
         if (e.TryGetProperty("position", out v)) g.rt.localPosition = (Vector3)Value(v, typeof(Vector3), g);
         if (e.TryGetProperty("components", out v))
@@ -146,27 +141,19 @@ static class View
             case JsonValueKind.String:
                 string s = v.GetString();
                 if (s.StartsWith("@")) return Ref(root, s.Substring(1), t);
-                return t.IsEnum ? Enum.Parse(t, s) : Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+                return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
             case JsonValueKind.Number:
-                return t.IsEnum ? Enum.ToObject(t, v.GetInt64()) : Convert.ChangeType(v.GetDouble(), t, CultureInfo.InvariantCulture);
-            case JsonValueKind.True:
-            case JsonValueKind.False:
-                return v.GetBoolean();
+                return Convert.ChangeType(v.GetDouble(), t, CultureInfo.InvariantCulture);
             case JsonValueKind.Array:
-                if (t == typeof(Vector2) || t == typeof(Vector3) || t == typeof(Color))
+                if (t == typeof(Vector2) || t == typeof(Vector3))
                 {
                     List<float> n = new List<float>();
                     foreach (JsonElement x in v.EnumerateArray()) n.Add(x.GetSingle());
-                    if (t == typeof(Vector2)) return new Vector2(n[0], n[1]);
-                    if (t == typeof(Vector3)) return new Vector3(n[0], n[1], n.Count > 2 ? n[2] : 0);
-                    return new Color(n[0], n[1], n[2], n.Count > 3 ? n[3] : 1);
+                    return t == typeof(Vector2) ? new Vector2(n[0], n[1]) : new Vector3(n[0], n[1], n.Count > 2 ? n[2] : 0);
                 }
-                Type et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
-                IList l = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(et));
-                foreach (JsonElement x in v.EnumerateArray()) l.Add(Value(x, et, root));
-                if (!t.IsArray) return l;
-                Array a = Array.CreateInstance(et, l.Count);
-                l.CopyTo(a, 0);
+                Type et = t.GetElementType();
+                Array a = Array.CreateInstance(et, v.GetArrayLength());
+                for (int i = 0; i < a.Length; i++) a.SetValue(Value(v[i], et, root), i);
                 return a;
         }
         return null;

@@ -10,9 +10,9 @@ public class Transform : Component
     internal Transform up;
     internal List<GameObject> kids = new List<GameObject>();
     public Vector3 localPosition;
-    public Vector3 localScale = Vector3.one;
+    public Vector3 localScale = new Vector3(1, 1, 1);
 
-    public Transform parent { get { return up; } set { SetParent(value); } }
+    public Transform parent => up;
     public Vector3 position
     {
         get { return up == null ? localPosition : up.position + localPosition; }
@@ -54,9 +54,7 @@ public struct Vector2
     public static Vector2 zero => new Vector2(0, 0);
     public static Vector2 one => new Vector2(1, 1);
     public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-    public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
     public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
-    public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
     public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
     public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
     public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
@@ -69,20 +67,16 @@ public struct Vector3
     public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
     public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
     public static Vector3 zero => new Vector3(0, 0, 0);
-    public static Vector3 one => new Vector3(1, 1, 1);
     public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-    public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
     public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-    public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
     public override string ToString() => "(" + x + ", " + y + ", " + z + ")";
 }
 
 public struct Color
 {
     public float r, g, b, a;
-    public Color(float r, float g, float b) : this(r, g, b, 1) { }
-    public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+    public Color(float r, float g, float b) { this.r = r; this.g = g; this.b = b; a = 1; }
     public static Color white => new Color(1, 1, 1);
     public static Color green => new Color(0, 1, 0);
     public static Color red => new Color(1, 0, 0);

@@ -5,7 +5,6 @@ namespace UnityEngine.UI;
 public class Text : MonoBehaviour
 {
     public string text = "";
-    public Color color = new Color(0.2f, 0.2f, 0.2f);
 }
 
 public class Image : MonoBehaviour
