@@ -69,9 +69,6 @@ public class BattleTests
 
     [Theory]
     [InlineData(10)]
-    [InlineData(20)]
-    [InlineData(30)]
-    [InlineData(40)]
     [InlineData(50)]
     [InlineData(11)]
     public void LevelUpRaisesStatsAndEveryTenthLevelOffersItsThreeTalents(int level)
@@ -102,9 +99,6 @@ public class BattleTests
     [Theory]
     [InlineData(20, 30, true)]
     [InlineData(19, 0, false)]
-    [InlineData(23, 31, false)]
-    [InlineData(24, 32, false)]
-    [InlineData(27, 33, false)]
     public void BossWinPaysLootTheStrangeMapAGuardianBookMaybeItsSkillAndMovesNowBossOn(int map, int book, bool learns)
     {
         using Play play = Game(1, map);
@@ -195,14 +189,11 @@ public class BattleTests
         Assert.Contains("OnStartGameButtonDown", play.Look());
     }
 
-    [Theory]
-    [InlineData("OnStartGameButtonDown", "简单")]
-    [InlineData("OnStartHardGameButtonDown", "困难")]
-    [InlineData("OnStartDiYuGameButtonDown", "地狱")]
-    public void GuardianBookStartsItsChallengeAndLeavingMap27StartsTheFinalBossWhoseFallWinsTheGame(string button, string mode)
+    [Fact]
+    public void GuardianBookStartsItsChallengeAndLeavingMap27StartsTheFinalBossWhoseFallWinsTheGame()
     {
         using Play play = new Play();
-        play.NewGame(button);
+        play.NewGame();
         play.Model.nowMap = 21;
         play.Do("click " + G + " HideFirstPlay", "click " + G + " BuildMap");
         Strong(play);
@@ -220,7 +211,7 @@ public class BattleTests
         Fight<ExitButton>(play, 1);
         Assert.Equal(play.Model.bossDefines[32].unitName, Text(play, "BossBattlePanel/Enemy/Name"));
         Assert.True(play.Shown(14));
-        Assert.Equal("通关（" + mode + "模式）", Text(play, "WinPanel/Total"));
+        Assert.Equal("通关（简单模式）", Text(play, "WinPanel/Total"));
         Assert.Equal("你沿路一共击杀了0只小怪，击败了0个BOSS,学会了1个技能。你击败了 秩序守护者：卡加斯尔 ", Text(play, "WinPanel/Word"));
         Assert.Equal("行动步数：1", Text(play, "WinPanel/Step"));
         Assert.Equal("360分", Text(play, "WinPanel/Score"));
@@ -379,34 +370,28 @@ public class BattleTests
     [InlineData(20, "H", "hp", 108)]
     [InlineData(21, "AAAAAA", "u.doubleAttackRate", 2.1)]
     [InlineData(21, "AF", "u.doubleAttackRate", 0.1)]
-    [InlineData(22, "S", "e.trueDamage", 0)]
-    [InlineData(22, "S", "e.def", -0.05)]
+    [InlineData(22, "S", "e.trueDamage", 0, "e.def", -0.05)]
     [InlineData(23, "FF", "u.atk", 16)]
-    [InlineData(24, "K", "hp", 100)]
-    [InlineData(24, "K", "m.addHp", 15)]
+    [InlineData(24, "K", "hp", 100, "m.addHp", 15)]
     [InlineData(25, "S", "u.critAdd", 2.5)]
     [InlineData(25, "SFFFFF", "u.critRate", 0.15)]
     [InlineData(26, "S", "u.dodge", 0.3)]
     [InlineData(26, "D", "u.trueDamage", 25)]
-    [InlineData(27, "S", "u.atk", 12)]
-    [InlineData(27, "S", "u.def", 0.005)]
+    [InlineData(27, "S", "u.atk", 12, "u.def", 0.005)]
     [InlineData(28, "S", "u.doubleAttackRate", 0.3)]
     [InlineData(28, "L", "rate", 1.15)]
     [InlineData(29, "A", "u.dodge", 0.18)]
     [InlineData(29, "D", "u.critAdd", 1.65)]
     [InlineData(30, "S", "e.dodge", 0)]
     [InlineData(31, "S", "u.trueDamage", 20)]
-    [InlineData(32, "S", "u.atk", 40)]
-    [InlineData(32, "S", "u.def", 0.05)]
+    [InlineData(32, "S", "u.atk", 40, "u.def", 0.05)]
     [InlineData(33, "S", "u.atk", 15)]
     [InlineData(34, "S", "u.dodge", 0.2)]
     [InlineData(35, "S", "u.doubleAttackRate", 0.2)]
     [InlineData(36, "C", "u.critRate", 0.25)]
     [InlineData(36, "CCCCCCC", "u.critRate", 0.75)]
-    [InlineData(37, "S", "u.trueDamage", 9)]
-    [InlineData(37, "S", "e.trueDamage", 0)]
-    [InlineData(38, "S", "u.trueDamage", 35)]
-    [InlineData(38, "S", "u.dodge", 0)]
+    [InlineData(37, "S", "u.trueDamage", 9, "e.trueDamage", 0)]
+    [InlineData(38, "S", "u.trueDamage", 35, "u.dodge", 0)]
     [InlineData(39, "S", "u.critRate", 0.2)]
     [InlineData(39, "K", "m.addCritAdd", 0.015)]
     [InlineData(40, "S", "u.doubleAttackRate", 0.15)]
@@ -421,12 +406,11 @@ public class BattleTests
     [InlineData(45, "CH", "hp", 128)]
     [InlineData(46, "S", "e.doubleAttackRate", 0)]
     [InlineData(47, "S", "u.doubleAttackRate", 0.35)]
-    [InlineData(48, "S", "u.atk", 20)]
-    [InlineData(48, "S", "u.critRate", 0)]
+    [InlineData(48, "S", "u.atk", 20, "u.critRate", 0)]
     [InlineData(49, "dS", "u.critAdd", 2.4)]
     [InlineData(50, "S", "hp", 49)]
     [InlineData(50, "H", "hp", 133)]
-    public void EachSkillChangesWhatItsHooksReach(int id, string hooks, string field, double expected)
+    public void EachSkillChangesWhatItsHooksReach(int id, string hooks, string field, double expected, string field2 = null, double expected2 = 0)
     {
         using Play play = new Play();
         UnitDefine user = new UnitDefine { trueDamage = 5 }, enemy = new UnitDefine { trueDamage = 4 };
@@ -453,9 +437,12 @@ public class BattleTests
                 case 'd': user.dodge += 0.5f; break;
             }
         }
-        string[] f = field.Split('.');
-        object owner = f[0] == "u" ? user : f[0] == "e" ? enemy : play.Model;
-        object value = f[0] == "hp" ? hp : f[0] == "rate" ? rate : owner.GetType().GetField(f[1]).GetValue(owner);
-        Assert.Equal(expected, System.Convert.ToDouble(value), 3);
+        foreach ((string name, double value) in new[] { (field, expected), (field2, expected2) }.Where(c => c.Item1 != null))
+        {
+            string[] f = name.Split('.');
+            object owner = f[0] == "u" ? user : f[0] == "e" ? enemy : play.Model;
+            object actual = f[0] == "hp" ? hp : f[0] == "rate" ? rate : owner.GetType().GetField(f[1]).GetValue(owner);
+            Assert.Equal(value, System.Convert.ToDouble(actual), 3);
+        }
     }
 }

@@ -3,10 +3,14 @@ using Xunit;
 public class LaunchTests
 {
     [Fact]
-    public void StartScreenThenMenuWithMusicThenGameScene()
+    public void StartScreenSignsInStartsTheSdksThenMenuWithMusicThenGameScene()
     {
         using Play play = new Play();
         Assert.Contains("加载中", play.Look());
+        Assert.True(InterfaceManager.interfaceManagerInsta.isAntiAddictionUIKitSuccess);
+        Assert.Contains("[Android] InitSDK(5000001)", play.Screen.ToString());
+        Assert.Contains("[Android] InitAd(900000001)", play.Screen.ToString());
+        Assert.Contains("[Umeng] start program-umeng", play.Screen.ToString());
         play.Do("wait 3");
         string menu = play.Look();
         Assert.DoesNotContain("StartLoadPanel", menu);

@@ -5,22 +5,6 @@ using Xunit;
 public class MenuTests
 {
     [Fact]
-    public void LaunchSignsInStartsTheSdksAndTheMenuPlaysMusic()
-    {
-        using Play play = new Play();
-        play.Game.Run(1.9f);
-        Assert.True(InterfaceManager.interfaceManagerInsta.isAntiAddictionUIKitSuccess);
-        Assert.Contains("[Android] InitSDK(5000001)", play.Screen.ToString());
-        Assert.Contains("[Android] InitAd(900000001)", play.Screen.ToString());
-        Assert.Contains("[Umeng] start program-umeng", play.Screen.ToString());
-        Assert.Contains("StartLoadPanel", play.Look());
-        play.Game.Run(0.2f);
-        Assert.Contains("ManuPanel[", play.Look());
-        Assert.Equal("BGM", AudioSourceMagager.Instance.audioSources[0].clip.name);
-        Assert.True(AudioSourceMagager.Instance.audioSources[0].isPlaying);
-    }
-
-    [Fact]
     public void SignInGateRefusesAnEmptyClientIdAndItsDialogRetriesOrQuits()
     {
         using Play play = new Play(clientID: "");

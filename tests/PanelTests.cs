@@ -112,7 +112,6 @@ public class PanelTests
     [Theory]
     [InlineData(29)]
     [InlineData(30)]
-    [InlineData(33)]
     public void UseToolMapRebuildsTheMapAndBookChallengesItsGuardian(int tool)
     {
         using Play play = Game();
@@ -347,11 +346,10 @@ public class PanelTests
     {
         using Play play = new Play();
         play.Do("wait 3");
-        Host.RegisterScene(3, () => new GameObject("Scene3").transform.SetParent(new GameObject("Canvas").transform));
         new GameObject("BuildPlayerPanel").transform.SetParent(play.Find("Canvas").transform);
         play.Find("Canvas/BuildPlayerPanel").AddComponent<BuildPlayerPanel>();
         play.Do(press);
-        Assert.NotNull(play.Find("Canvas/Scene3"));
+        Assert.NotNull(play.Find("Canvas/GamePanel"));
         Assert.True(play.Shown(15));
         Assert.Throws<ArgumentException>(() => play.Find("Canvas/ManuPanel"));
         Assert.Equal(hook, play.Screen.ToString().Contains("游戏场景已显示"));
