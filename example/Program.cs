@@ -16,6 +16,8 @@ namespace Example
     {
         public const float FrameTime = 0.02f;
         public const float MaxIdleWait = 120f;
+        /// <summary>The sign-in client id the scene's inspector holds unless --client-id gives another.</summary>
+        public const string DefaultClientID = "program-client";
         private readonly TextWriter output;
 
         public Game(TextWriter output)
@@ -27,7 +29,7 @@ namespace Example
         /// Registers scenes 0 to 3, loads scene 0 with that sign-in client id and runs its first
         /// frame and the next, in which the SDKs answer.
         /// </summary>
-        public void Launch(int? seed, string clientID = "program-client")
+        public void Launch(int? seed, string clientID = DefaultClientID)
         {
             Host.Reset();
             if (seed.HasValue)
@@ -261,7 +263,7 @@ namespace Example
             int seedIndex = Array.IndexOf(args, "--seed");
             int clientIndex = Array.IndexOf(args, "--client-id");
             Game game = new Game(Console.Out);
-            game.Launch(seedIndex >= 0 ? int.Parse(args[seedIndex + 1]) : null, clientIndex >= 0 ? args[clientIndex + 1] : "program-client");
+            game.Launch(seedIndex >= 0 ? int.Parse(args[seedIndex + 1]) : null, clientIndex >= 0 ? args[clientIndex + 1] : Game.DefaultClientID);
             string line;
             while (!game.Quit && (line = Console.ReadLine()) != null)
             {

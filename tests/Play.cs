@@ -17,7 +17,7 @@ public sealed class Play : IDisposable
     public readonly Game Game;
     public readonly string Prefs;
 
-    public Play(int seed = 1, string prefs = null, string clientID = "program-client")
+    public Play(int seed = 1, string prefs = null, string clientID = Game.DefaultClientID)
     {
         Prefs = prefs ?? Path.GetTempFileName();
         if (prefs == null)
