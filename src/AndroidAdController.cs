@@ -67,7 +67,7 @@ public class AndroidAdController : MonoBehaviour
         this.doAntiAddictionUIKitSuccess = doAntiAddictionUIKitSuccess;
         this.doAntiAddictionUIKitInitFail = doAntiAddictionUIKitInitFail;
         // The device id is stored once and reused, so later launches send the same identifier
-        // until SwitchAccount deletes the key.
+        // until SwitchAccount stores a new one.
         if (!PlayerPrefs.HasKey(userIdentifierKey))
         {
             PlayerPrefs.SetString(userIdentifierKey, SystemInfo.deviceUniqueIdentifier);
@@ -146,9 +146,9 @@ public class AndroidAdController : MonoBehaviour
     //切换用户登录
     public void SwitchAccount()
     {
-        // Deleting the key makes the re-init store a new value from
-        // SystemInfo.deviceUniqueIdentifier; login then reruns with the saved callbacks.
-        PlayerPrefs.DeleteKey(userIdentifierKey);
+        // A new identifier is stored, so the re-init logs in as another user than the device's;
+        // login then reruns with the saved callbacks.
+        PlayerPrefs.SetString(userIdentifierKey, System.Guid.NewGuid().ToString());
         PlayerPrefs.Save();
         AntiAddictionUIKitInit(clientID, doAntiAddictionUIKitSuccess, doAntiAddictionUIKitInitFail);
     }

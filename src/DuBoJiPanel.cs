@@ -120,8 +120,7 @@ public class DuBoJiPanel : MonoBehaviour
 
     public void PlayDuBo()   
     {
-        // The flag is set before the gold check, so a press with too little gold also leaves
-        // spinning blocked until OnEnable runs again.
+        // The flag is set before the gold check and cleared again when gold is short.
         if (isChou)
         {
             //正在抽时不能再抽
@@ -131,6 +130,7 @@ public class DuBoJiPanel : MonoBehaviour
         if (Commond.Instance.model.gold < 2)
         {
             GamePanel.instance.showWordText.text += "\n金币不够！！";
+            isChou = false;
             return;
         }
         Commond.Instance.model.gold -= 2;

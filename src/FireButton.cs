@@ -14,11 +14,11 @@ public class FireButton : PlaceButton
     public override void OnMoveEnd()
     {
         DoPosion();
+        _time = 0;
     }
 
     /// <summary>
-    /// The timer is only reset after it fires, so leftover time carries into the next stay on the
-    /// tile.
+    /// The timer is reset on arrival and after it fires.
     /// </summary>
     private void OnTriggerStay2D(Collider2D collision)
     {

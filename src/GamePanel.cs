@@ -525,7 +525,7 @@ public class GamePanel : BasePanel
                                 {
                                     mutiHard = PlayerPrefs.GetFloat("IsHard");
                                 }
-                                float mutiMap = 1 + Commond.Instance.model.nowMap * Commond.Instance.model.nowMap / 2500;
+                                float mutiMap = 1 + Commond.Instance.model.nowMap * Commond.Instance.model.nowMap / 2500f;
                                 if (bossScript._unitDefine == null)
                                 {
                                     bossScript._unitDefine = new UnitDefine();
@@ -616,7 +616,7 @@ public class GamePanel : BasePanel
                                 {
                                     mutiHard = PlayerPrefs.GetFloat("IsHard");
                                 }
-                                float mutiMap = 1 + Commond.Instance.model.nowMap * Commond.Instance.model.nowMap / 2500;
+                                float mutiMap = 1 + Commond.Instance.model.nowMap * Commond.Instance.model.nowMap / 2500f;
                                 if (demoScript._unitDefine == null)
                                 {
                                     demoScript._unitDefine = new UnitDefine();
@@ -1609,7 +1609,7 @@ public class GamePanel : BasePanel
     public void HideBattlePanel()
     {
         isMap = true;
-        if (playerBattleDefine.Hp < playerBattleUseHp)
+        if (playerBattleDefine.Hp != playerBattleUseHp)
         {
             playerBattleUseHp = playerBattleDefine.Hp;
         }
@@ -1625,7 +1625,7 @@ public class GamePanel : BasePanel
     public void HideBossBattlePanel()
     {
         isMap = true;
-        if (playerBattleDefine.Hp < playerBattleUseHp)
+        if (playerBattleDefine.Hp != playerBattleUseHp)
         {
             playerBattleUseHp = playerBattleDefine.Hp;
         }
@@ -3630,7 +3630,7 @@ public class GamePanel : BasePanel
         {
             mutiHard = PlayerPrefs.GetFloat("IsHard");
         }
-        float mutiMap = 1 + Commond.Instance.model.nowMap * Commond.Instance.model.nowMap / 2500;
+        float mutiMap = 1 + Commond.Instance.model.nowMap * Commond.Instance.model.nowMap / 2500f;
         demoBossDefine.atk = (int)(bossDefine.atk * mutiHard * mutiMap);
         demoBossDefine.def = bossDefine.def * mutiHard;
         demoBossDefine.critAdd = bossDefine.critAdd;
@@ -3875,7 +3875,7 @@ public class GamePanel : BasePanel
         {
             stepRate = 0.75f;
         }
-        float deathRate = (100 - Commond.Instance.model.rebornCount) / 50;
+        float deathRate = (100 - Commond.Instance.model.rebornCount) / 50f;
         // The defeat factor shrinks as rebornCount grows and is floored at 0, so many defeats can
         // bring the score to 0.
         if (deathRate < 0)

@@ -14,6 +14,7 @@ public class PosionButton : PlaceButton
     public override void OnMoveEnd()
     {
         DoPosion();
+        _time = 0;
     }
 
     private void OnTriggerStay2D(Collider2D collision)

@@ -5,6 +5,7 @@ public class Skill42 : SkillBase
     private bool isDoubleAttack;
     private int addA;
     private int orgA;
+    private int added;
     public override void OnStartBattle(ref int arg1, ref int arg2, Action Act)
     {
         orgA = user.atk;
@@ -15,10 +16,11 @@ public class Skill42 : SkillBase
     {
         if (isDoubleAttack)
         {
-            user.atk = orgA;
+            user.atk -= added;
+            added = 0;
         }
         // Alternates on each attack: every second attack adds 60% of the battle-start atk (100
-        // becomes 160), and atk is then restored to orgA.
+        // becomes 160), and that addition is then taken off again.
         isDoubleAttack = !isDoubleAttack;
     }
 
@@ -27,6 +29,7 @@ public class Skill42 : SkillBase
         if (isDoubleAttack)
         {
             user.atk += addA;
+            added += addA;
         }
     }
 

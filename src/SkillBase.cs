@@ -300,18 +300,24 @@ public class Skill20 : SkillBase //蟠天
 public class Skill21 : SkillBase //括弧
 {
     private int count;
+    private int added;
     public override void OnStartAttack()
     {
-        // The bonus is added for at most five attacks and is taken off after each attack.
+        // The bonus is added for at most five attacks and is taken off after each of them.
         if (count < 5)
         {
             user.doubleAttackRate += 0.4f;
             count++;
+            added++;
         }
     }
     public override void OnAfterAttack()
     {
-        user.doubleAttackRate -= 0.4f;
+        if (added > 0)
+        {
+            user.doubleAttackRate -= 0.4f;
+            added--;
+        }
     }
 }
 

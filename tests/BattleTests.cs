@@ -370,6 +370,7 @@ public class BattleTests
     [InlineData(20, "H", "hp", 108)]
     [InlineData(21, "AAAAAA", "u.doubleAttackRate", 2.1)]
     [InlineData(21, "AF", "u.doubleAttackRate", 0.1)]
+    [InlineData(21, "AFAFAFAFAFAF", "u.doubleAttackRate", 0.1)]
     [InlineData(22, "S", "e.trueDamage", 0, "e.def", -0.05)]
     [InlineData(23, "FF", "u.atk", 16)]
     [InlineData(24, "K", "hp", 100, "m.addHp", 15)]
@@ -400,6 +401,7 @@ public class BattleTests
     [InlineData(41, "K", "m.addTrueDamage", 1)]
     [InlineData(42, "SFA", "u.atk", 16)]
     [InlineData(42, "SFAF", "u.atk", 10)]
+    [InlineData(42, "SFAaF", "u.atk", 15)]
     [InlineData(43, "AA", "u.doubleAttackRate", 0.2)]
     [InlineData(44, "HHHHHH", "e.atk", -40)]
     [InlineData(45, "H", "hp", 110)]
@@ -435,6 +437,7 @@ public class BattleTests
                 case 'K': skill.OnKill(ref hp, ref max, null); break;
                 case 'L': skill.OnBeforeLianJi(ref rate); break;
                 case 'd': user.dodge += 0.5f; break;
+                case 'a': user.atk += 5; break;
             }
         }
         foreach ((string name, double value) in new[] { (field, expected), (field2, expected2) }.Where(c => c.Item1 != null))

@@ -101,19 +101,23 @@ public class MapTests
     }
 
     [Theory]
-    [InlineData("OnStartGameButtonDown", 0.8f, 0.995f)]
-    [InlineData("OnStartDiYuGameButtonDown", 0.985f, 1.22f)]
-    public void EnemiesAndBossScaleWithTheDifficulty(string button, float low, float high)
+    [InlineData("OnStartGameButtonDown", 0, 0.8f, 0.995f, 1f)]
+    [InlineData("OnStartDiYuGameButtonDown", 0, 0.985f, 1.22f, 1f)]
+    [InlineData("OnStartGameButtonDown", 20, 0.8f, 0.995f, 1.16f)]
+    public void EnemiesAndBossScaleWithTheDifficultyAndHpAlsoWithTheMap(string button, int map, float low, float high, float mapFactor)
     {
         using Play play = new Play();
         play.NewGame(button);
-        foreach (Transform cell in Enumerable.Range(0, 36).Select(i => play.Panel.buttonsMon.GetChild(i)))
+        play.Model.nowMap = map;
+        play.Do("click " + P + " BuildMap");
+        foreach (Transform cell in Enumerable.Range(0, play.Panel.buttonsMon.childCount).Select(i => play.Panel.buttonsMon.GetChild(i)))
         {
             UnitDefine unit = cell.GetComponent<EnemyButton>()?._unitDefine ?? cell.GetComponent<BossButton>()?._unitDefine;
-            UnitDefine table = cell.GetComponent<BossButton>() != null ? play.Model.bossDefines[0] : unit == null ? null : play.Model.unitDefines[unit.unitID];
+            UnitDefine table = cell.GetComponent<BossButton>() != null ? play.Model.bossDefines[map] : unit == null ? null : play.Model.unitDefines[unit.unitID];
             if (unit != null)
             {
                 Assert.InRange(unit.def / table.def, low, high);
+                Assert.InRange(unit.Hp / (float)table.Hp, low * mapFactor - 0.02f, high * mapFactor);
             }
         }
     }

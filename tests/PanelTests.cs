@@ -278,12 +278,12 @@ public class PanelTests
         long before = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         using Play play = new Play();
         play.Do("wait 3");
-        PlayerPrefs.SetString("userIdentifierKey", "old");
         InterfaceManager.interfaceManagerInsta.isAntiAddictionUIKitSuccess = false;
         AndroidAdController.GetAdController().SwitchAccount();
         play.Do("wait 0.1");
         Assert.True(InterfaceManager.interfaceManagerInsta.isAntiAddictionUIKitSuccess);
-        Assert.Equal(SystemInfo.deviceUniqueIdentifier, PlayerPrefs.GetString("userIdentifierKey"));
+        Assert.NotEqual(SystemInfo.deviceUniqueIdentifier, PlayerPrefs.GetString("userIdentifierKey"));
+        Assert.Contains("AntiAddictionUIKitInit(" + Example.Game.DefaultClientID + ", " + PlayerPrefs.GetString("userIdentifierKey") + ")", play.Screen.ToString());
         Assert.InRange(AndroidAdController.GetAdController().GetStartUpDateTime(), before, DateTimeOffset.UtcNow.ToUnixTimeSeconds());
     }
 
