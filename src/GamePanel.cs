@@ -1609,10 +1609,7 @@ public class GamePanel : BasePanel
     public void HideBattlePanel()
     {
         isMap = true;
-        if (playerBattleDefine.Hp != playerBattleUseHp)
-        {
-            playerBattleUseHp = playerBattleDefine.Hp;
-        }
+        playerBattleUseHp = playerBattleDefine.Hp;
         canmove = true;
         panels[6].transform.position = new Vector2(-3000, -3000);
         float rate = playerBattleUseHp / (float)playerMaxHp;
@@ -1625,10 +1622,7 @@ public class GamePanel : BasePanel
     public void HideBossBattlePanel()
     {
         isMap = true;
-        if (playerBattleDefine.Hp != playerBattleUseHp)
-        {
-            playerBattleUseHp = playerBattleDefine.Hp;
-        }
+        playerBattleUseHp = playerBattleDefine.Hp;
         canmove = true;
         panels[8].transform.position = new Vector2(-3000, -3000);
         float rate = playerBattleUseHp / (float)playerMaxHp;

@@ -4,11 +4,9 @@ public class Skill42 : SkillBase
 {
     private bool isDoubleAttack;
     private int addA;
-    private int orgA;
     private int added;
     public override void OnStartBattle(ref int arg1, ref int arg2, Action Act)
     {
-        orgA = user.atk;
         addA = (int)(user.atk * 0.6f);
     }
 
