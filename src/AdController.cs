@@ -12,7 +12,7 @@ public class AdController
     public static AdController adControllerInsta = new AdController();
     private AdCallBack doUserReward;
     private AdCallBack doNoUserReward;
-    private AdCallBack doNoRewardVedioAd;
+    private AdCallBack doNoRewardVideoAd;
 
 
     public void RequestIDFA(AdCallBack doIDFA)
@@ -78,14 +78,14 @@ public class AdController
 
     }
 
-    public void ShowRewardBasedVideoAd(AdCallBack doUserReward, AdCallBack doNoUserReward, AdCallBack doNoRewardVedioAd)
+    public void ShowRewardBasedVideoAd(AdCallBack doUserReward, AdCallBack doNoUserReward, AdCallBack doNoRewardVideoAd)
     {
         this.doUserReward = doUserReward;
         this.doNoUserReward = doNoUserReward;
-        this.doNoRewardVedioAd = doNoRewardVedioAd;
+        this.doNoRewardVideoAd = doNoRewardVideoAd;
         // The reward and no-ad paths are routed through this class so their analytics events fire;
         // doNoUserReward is passed straight through.
-        AndroidAdController.GetAdController().ShowRewardVideoAd(DoUserReward, doNoUserReward, DoNoRewardVedioAd);
+        AndroidAdController.GetAdController().ShowRewardVideoAd(DoUserReward, doNoUserReward, DoNoRewardVideoAd);
     }
 
 
@@ -97,14 +97,14 @@ public class AdController
         doUserReward?.Invoke();
     Umeng.Analytics.Event("WanChengGuanKan");
 }
-public void DoNoAdmobRewardVedioAd()
+public void DoNoAdmobRewardVideoAd()
 {
 
 }
 
-public void DoNoRewardVedioAd()
+public void DoNoRewardVideoAd()
 {
-doNoRewardVedioAd?.Invoke();
+doNoRewardVideoAd?.Invoke();
         Umeng.Analytics.Event("WuGuangGao");
     }
 

@@ -12,7 +12,7 @@ public class AndroidAdController : MonoBehaviour
 
     public AdCallBack doUserReward;
     public AdCallBack doNoUserReward;
-    public AdCallBack doNoRewardVedioAd;
+    public AdCallBack doNoRewardVideoAd;
     private static AndroidJavaClass mJc;
     private static AndroidJavaObject mJo;
     private string appId;
@@ -99,11 +99,11 @@ public class AndroidAdController : MonoBehaviour
     /// <summary>
     /// Each call replaces the stored callbacks, so only the latest request's callbacks fire.
     /// </summary>
-    public void ShowRewardVideoAd(AdCallBack doUserReward, AdCallBack doNoUserReward, AdCallBack doNoRewardVedioAd)
+    public void ShowRewardVideoAd(AdCallBack doUserReward, AdCallBack doNoUserReward, AdCallBack doNoRewardVideoAd)
     {
         this.doUserReward = doUserReward;
         this.doNoUserReward = doNoUserReward;
-        this.doNoRewardVedioAd = doNoRewardVedioAd;
+        this.doNoRewardVideoAd = doNoRewardVideoAd;
         mJo.Call("ShowRewardVideoAd");
     }
 
@@ -183,7 +183,7 @@ public class AndroidAdController : MonoBehaviour
     /// </summary>
     public void DoNoRewardVideoAd()
     {
-        doNoRewardVedioAd?.Invoke();
+        doNoRewardVideoAd?.Invoke();
     }
 
 }

@@ -26,7 +26,7 @@ public class BasePanel : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    public virtual void DestoryPanel()
+    public virtual void DestroyPanel()
     {
         Destroy(gameObject);
     }

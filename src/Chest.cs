@@ -42,7 +42,7 @@ public class Chest : MonoBehaviour {
     /// Every overload fetches the same "Chest" resource through Commond. Overloads without a level
     /// and state default to NORMAL and UNLOCK.
     /// </summary>
-    public static void CreatAChest()
+    public static void CreateAChest()
     {
         GameObject temp = Commond.Instance.GetGameObjectResource("Chest");
         Chest chest = temp.GetComponent<Chest>();
@@ -60,7 +60,7 @@ public class Chest : MonoBehaviour {
         }
     }
 
-    public static void CreatAChest(Vector2 place)
+    public static void CreateAChest(Vector2 place)
     {
         GameObject temp = Commond.Instance.GetGameObjectResource("Chest");
         Chest chest = temp.GetComponent<Chest>();
@@ -77,7 +77,7 @@ public class Chest : MonoBehaviour {
         }
     }
 
-    public static void CreatAChest(ChestLevel chestLevel,ChestState chestState)
+    public static void CreateAChest(ChestLevel chestLevel,ChestState chestState)
     {
         GameObject temp = Commond.Instance.GetGameObjectResource("Chest");
         Chest chest = temp.GetComponent<Chest>();
@@ -92,7 +92,7 @@ public class Chest : MonoBehaviour {
         }
     }
 
-    public static void CreatAChest(ChestLevel chestLevel, ChestState chestState, Vector2 place)
+    public static void CreateAChest(ChestLevel chestLevel, ChestState chestState, Vector2 place)
     {
         GameObject temp = Commond.Instance.GetGameObjectResource("Chest");
         Chest chest = temp.GetComponent<Chest>();

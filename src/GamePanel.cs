@@ -137,7 +137,7 @@ public class GamePanel : BasePanel
     }
 
     /// <summary>
-    /// Every AddListener here has a matching RemoveListener in DestoryPanel. Keep the two lists in
+    /// Every AddListener here has a matching RemoveListener in DestroyPanel. Keep the two lists in
     /// step, or the dispatcher keeps calling handlers on a destroyed panel.
     /// </summary>
     public override void InitPanel()
@@ -194,7 +194,7 @@ public class GamePanel : BasePanel
         battlePlayer_OrgPlace = battlePlayerTrans.position;
         battleEnemy_OrgPlace = battleEnemyTrans.position;
         // A new panel starts at full HP: the carried HP equals the stat-derived maximum.
-        playerBattleDefine = GetHoleDefine();
+        playerBattleDefine = GetWholeDefine();
         playerMaxHp = playerBattleDefine.Hp;
         playerBattleUseHp = playerMaxHp;
         playerBloodBar.sizeDelta = new Vector2(400, 400);
@@ -249,9 +249,9 @@ public class GamePanel : BasePanel
         panels[17].transform.gameObject.SetActive(false);
     }
 
-    public override void DestoryPanel()
+    public override void DestroyPanel()
     {
-        base.DestoryPanel();
+        base.DestroyPanel();
         MelsaTec.EventDispatcher.Instance.RemoveListener<OnPlaceButtonDownEvent>(OnPlaceButtonDown);
         MelsaTec.EventDispatcher.Instance.RemoveListener<OnIntoUnitBattleEvent>(IntoUnitBattle);
         MelsaTec.EventDispatcher.Instance.RemoveListener<OnPlayerButtonDownEvent>(HealPlayer);
@@ -665,10 +665,10 @@ public class GamePanel : BasePanel
                 int lenthW = i / lenth;
                 int weithH = i % lenth;
                 // Parented without keeping world position. The world position is then set
-                // explicitly from the container, scaled by Tool.sceamFixed().
+                // explicitly from the container, scaled by Tool.screenFixed().
                 newThing.transform.SetParent(buttonsMon, false);
                 Vector2 size3 = buttonsMon.transform.position;
-                newThing.transform.position = size3 + 310f * Tool.sceamFixed() * new Vector2(lenthW, weithH);
+                newThing.transform.position = size3 + 310f * Tool.screenFixed() * new Vector2(lenthW, weithH);
                 places2.Add(newThing);
             }
         }
@@ -814,11 +814,11 @@ public class GamePanel : BasePanel
     public void BossFight(OnIntoBossBattleEvent e)
     {
         isMap = false;
-        StartCoroutine(IntoBassBattleIE(e));
+        StartCoroutine(IntoBossBattleIE(e));
     }
 
     //进入BOSS战特效
-    public IEnumerator IntoBassBattleIE(OnIntoBossBattleEvent e)
+    public IEnumerator IntoBossBattleIE(OnIntoBossBattleEvent e)
     {
         canmove = false;
         isPlayerLianJi = false;
@@ -831,9 +831,9 @@ public class GamePanel : BasePanel
         // SkillFactory.Create returns null when no skill matches. Every hook below is guarded for
         // that.
         enemySkill = SkillFactory.Create("Skill" + e._unitDefine.skill.ToString());
-        playerBattleDefine = GetHoleDefine();
+        playerBattleDefine = GetWholeDefine();
         playerMaxHp = playerBattleDefine.Hp;
-        // GetHoleDefine returns full max HP. The fight uses the lower carried HP while playerMaxHp
+        // GetWholeDefine returns full max HP. The fight uses the lower carried HP while playerMaxHp
         // keeps the full value for the bar ratio. Example: max 500, carried 320 → bar at 64%.
         if (playerBattleDefine.Hp > playerBattleUseHp)
         {
@@ -897,7 +897,7 @@ public class GamePanel : BasePanel
         enemySkill = SkillFactory.Create("Skill" + e._unitDefine.skill.ToString());
         enemyUnitDefine = e._unitDefine;
         enemyMaxHp = enemyUnitDefine.Hp;
-        playerBattleDefine = GetHoleDefine();
+        playerBattleDefine = GetWholeDefine();
         playerMaxHp = playerBattleDefine.Hp;
         if (playerBattleDefine.Hp > playerBattleUseHp)
         {
@@ -951,11 +951,11 @@ public class GamePanel : BasePanel
         // Random.Range(0, 2) yields 0 or 1, so each side has an even chance to open.
         if (Random.Range(0, 2) == 1)
         {
-            StartCoroutine(playerAttak());
+            StartCoroutine(playerAttack());
         }
         else
         {
-            StartCoroutine(enemyAttak());
+            StartCoroutine(enemyAttack());
         }
     }
 
@@ -964,16 +964,16 @@ public class GamePanel : BasePanel
     {
         if (Random.Range(0, 2) == 1)
         {
-            StartCoroutine(playerBossAttak());
+            StartCoroutine(playerBossAttack());
         }
         else
         {
-            StartCoroutine(enemyBossAttak());
+            StartCoroutine(enemyBossAttack());
         }
     }
 
     //玩家攻击
-    public IEnumerator playerAttak()
+    public IEnumerator playerAttack()
     {
         if (playerSkill != null)
         {
@@ -983,13 +983,13 @@ public class GamePanel : BasePanel
         // sprite back whether or not the tween has finished.
         Vector2 playerOrgPlace = battlePlayerTrans.position;
         yield return new WaitForEndOfFrame();
-        battlePlayerTrans.DOMove(battleEnemyTrans.position + new Vector3(0, -400 * Tool.sceamFixed()), 0.15f)
+        battlePlayerTrans.DOMove(battleEnemyTrans.position + new Vector3(0, -400 * Tool.screenFixed()), 0.15f)
               .SetEase(Ease.InBack);
         yield return new WaitForSeconds(0.15f);
         if (Random.Range(0f, 1f) < enemyUnitDefine.dodge)
         {
             GameObject demo = Commond.Instance.GetGameObjectResourceAndSetParent(FactoryType.UIFactory, "damageText", panels[6]);
-            demo.transform.position = battleEnemyTrans.position + new Vector3(Random.Range(-200, 200) * Tool.sceamFixed(), 100 * Tool.sceamFixed(), 0);
+            demo.transform.position = battleEnemyTrans.position + new Vector3(Random.Range(-200, 200) * Tool.screenFixed(), 100 * Tool.screenFixed(), 0);
             demo.GetComponent<Text>().text = "Miss";
             if (enemySkill != null)
             {
@@ -1042,7 +1042,7 @@ public class GamePanel : BasePanel
             // text.
             enemyUnitDefine.Hp -= (int)finalDamage;
             GameObject demo = Commond.Instance.GetGameObjectResourceAndSetParent(FactoryType.UIFactory, "damageText", panels[6]);
-            demo.transform.position = battleEnemyTrans.position + new Vector3(Random.Range(-200, 200) * Tool.sceamFixed(), 100 * Tool.sceamFixed(), 0);
+            demo.transform.position = battleEnemyTrans.position + new Vector3(Random.Range(-200, 200) * Tool.screenFixed(), 100 * Tool.screenFixed(), 0);
             Text demoText = demo.GetComponent<Text>();
             if (demoText != null)
             {
@@ -1109,20 +1109,20 @@ public class GamePanel : BasePanel
         else
         {
             // Each swing rerolls doubleAttackRate, so follow-up chains can run several swings
-            // long. The player's rate is capped at 0.75 in GetHoleDefine.
+            // long. The player's rate is capped at 0.75 in GetWholeDefine.
             if (Random.Range(0f, 1f) < playerBattleDefine.doubleAttackRate)
             {
                 yield return new WaitForSeconds(0.26f);
                 // StartCoroutine runs the new swing only up to its first yield. The flag set on
                 // the next line is in place before that swing reaches its damage step, so the
                 // swing still sees it.
-                StartCoroutine(playerAttak());
+                StartCoroutine(playerAttack());
                 isPlayerLianJi = true;
             }
             else
             {
                 yield return new WaitForSeconds(0.26f);
-                StartCoroutine(enemyAttak());
+                StartCoroutine(enemyAttack());
                 isPlayerLianJi = false;
             }
             if (playerSkill != null)
@@ -1133,7 +1133,7 @@ public class GamePanel : BasePanel
         }
     }
     //玩家攻击
-    public IEnumerator playerBossAttak()
+    public IEnumerator playerBossAttack()
     {
         if (playerSkill != null)
         {
@@ -1141,13 +1141,13 @@ public class GamePanel : BasePanel
         }
         Vector2 playerOrgPlace = battleBossPlayerTrans.position;
         yield return new WaitForEndOfFrame();
-        battleBossPlayerTrans.DOMove(battleBossEnemyTrans.position + new Vector3(0, -450) * Tool.sceamFixed(), 0.15f)
+        battleBossPlayerTrans.DOMove(battleBossEnemyTrans.position + new Vector3(0, -450) * Tool.screenFixed(), 0.15f)
               .SetEase(Ease.InBack);
         yield return new WaitForSeconds(0.15f);
         if (Random.Range(0f, 1f) < enemyUnitDefine.dodge)
         {
             GameObject demo = Commond.Instance.GetGameObjectResourceAndSetParent(FactoryType.UIFactory, "damageText", panels[8]);
-            demo.transform.position = battleBossEnemyTrans.position + new Vector3(Random.Range(-200, 200) * Tool.sceamFixed(), 160 * Tool.sceamFixed(), 0);
+            demo.transform.position = battleBossEnemyTrans.position + new Vector3(Random.Range(-200, 200) * Tool.screenFixed(), 160 * Tool.screenFixed(), 0);
             demo.GetComponent<Text>().text = "Miss";
             if (enemySkill != null)
             {
@@ -1192,7 +1192,7 @@ public class GamePanel : BasePanel
             }
             enemyUnitDefine.Hp -= (int)finalDamage;
             GameObject demo = Commond.Instance.GetGameObjectResourceAndSetParent(FactoryType.UIFactory, "damageText", panels[8]);
-            demo.transform.position = battleBossEnemyTrans.position + new Vector3(Random.Range(-200, 200) * Tool.sceamFixed(), 160 * Tool.sceamFixed(), 0);
+            demo.transform.position = battleBossEnemyTrans.position + new Vector3(Random.Range(-200, 200) * Tool.screenFixed(), 160 * Tool.screenFixed(), 0);
             Text demoText = demo.GetComponent<Text>();
             if (demoText != null)
             {
@@ -1264,13 +1264,13 @@ public class GamePanel : BasePanel
             if (Random.Range(0f, 1f) < playerBattleDefine.doubleAttackRate)
             {
                 yield return new WaitForSeconds(0.26f);
-                StartCoroutine(playerBossAttak());
+                StartCoroutine(playerBossAttack());
                 isPlayerLianJi = true;
             }
             else
             {
                 yield return new WaitForSeconds(0.26f);
-                StartCoroutine(enemyBossAttak());
+                StartCoroutine(enemyBossAttack());
                 isPlayerLianJi = false;
             }
             if (playerSkill != null)
@@ -1328,10 +1328,10 @@ public class GamePanel : BasePanel
         OpenGameWinPanel();
     }
     /// <summary>
-    /// Enemy swing, mirroring playerAttak. The enemy lunges for 0.2 s but resolves after 0.15 s,
+    /// Enemy swing, mirroring playerAttack. The enemy lunges for 0.2 s but resolves after 0.15 s,
     /// and the player's def (capped at 0.75) lets at least a quarter of the atk part through.
     /// </summary>
-    public IEnumerator enemyAttak()
+    public IEnumerator enemyAttack()
     {
         if (enemySkill != null)
         {
@@ -1339,13 +1339,13 @@ public class GamePanel : BasePanel
         }
         Vector2 enemyOrgPlace = battleEnemyTrans.position;
         yield return new WaitForEndOfFrame();
-        battleEnemyTrans.DOMove(battlePlayerTrans.position + new Vector3(0, 400) * Tool.sceamFixed(), 0.2f)
+        battleEnemyTrans.DOMove(battlePlayerTrans.position + new Vector3(0, 400) * Tool.screenFixed(), 0.2f)
               .SetEase(Ease.InBack);
         yield return new WaitForSeconds(0.15f);
         if (Random.Range(0f, 1f) < playerBattleDefine.dodge)
         {
             GameObject demo = Commond.Instance.GetGameObjectResourceAndSetParent(FactoryType.UIFactory, "damageText", panels[6]);
-            demo.transform.position = battlePlayerTrans.position + new Vector3(Random.Range(-200, 200) * Tool.sceamFixed(), -100 * Tool.sceamFixed(), 0);
+            demo.transform.position = battlePlayerTrans.position + new Vector3(Random.Range(-200, 200) * Tool.screenFixed(), -100 * Tool.screenFixed(), 0);
             demo.GetComponent<Text>().text = "Miss";
             if (playerSkill != null)
             {
@@ -1390,7 +1390,7 @@ public class GamePanel : BasePanel
             }
             playerBattleDefine.Hp -= (int)finalDamage;
             GameObject demo = Commond.Instance.GetGameObjectResourceAndSetParent(FactoryType.UIFactory, "damageText", panels[6]);
-            demo.transform.position = battlePlayerTrans.position + new Vector3(Random.Range(-200, 200) * Tool.sceamFixed(), -100 * Tool.sceamFixed(), 0);
+            demo.transform.position = battlePlayerTrans.position + new Vector3(Random.Range(-200, 200) * Tool.screenFixed(), -100 * Tool.screenFixed(), 0);
             Text demoText = demo.GetComponent<Text>();
             if (demoText != null)
             {
@@ -1451,13 +1451,13 @@ public class GamePanel : BasePanel
             if (Random.Range(0f, 1f) < enemyUnitDefine.doubleAttackRate)
             {
                 yield return new WaitForSeconds(0.26f);
-                StartCoroutine(enemyAttak());
+                StartCoroutine(enemyAttack());
                 isEnemyLianJi = true;
             }
             else
             {
                 yield return new WaitForSeconds(0.26f);
-                StartCoroutine(playerAttak());
+                StartCoroutine(playerAttack());
                 isEnemyLianJi = false;
             }
             if (enemySkill != null)
@@ -1467,9 +1467,9 @@ public class GamePanel : BasePanel
         }
     }
     /// <summary>
-    /// Boss-panel copy of enemyAttak.
+    /// Boss-panel copy of enemyAttack.
     /// </summary>
-    public IEnumerator enemyBossAttak()
+    public IEnumerator enemyBossAttack()
     {
         if (enemySkill != null)
         {
@@ -1477,13 +1477,13 @@ public class GamePanel : BasePanel
         }
         Vector2 enemyOrgPlace = battleBossEnemyTrans.position;
         yield return new WaitForEndOfFrame();
-        battleBossEnemyTrans.DOMove(battleBossPlayerTrans.position + new Vector3(0, 400) * Tool.sceamFixed(), 0.2f)
+        battleBossEnemyTrans.DOMove(battleBossPlayerTrans.position + new Vector3(0, 400) * Tool.screenFixed(), 0.2f)
               .SetEase(Ease.InBack);
         yield return new WaitForSeconds(0.15f);
         if (Random.Range(0f, 1f) < playerBattleDefine.dodge)
         {
             GameObject demo = Commond.Instance.GetGameObjectResourceAndSetParent(FactoryType.UIFactory, "damageText", panels[8]);
-            demo.transform.position = battleBossPlayerTrans.position + new Vector3(Random.Range(-200, 200) * Tool.sceamFixed(), -100 * Tool.sceamFixed(), 0);
+            demo.transform.position = battleBossPlayerTrans.position + new Vector3(Random.Range(-200, 200) * Tool.screenFixed(), -100 * Tool.screenFixed(), 0);
             demo.GetComponent<Text>().text = "Miss";
             if (playerSkill != null)
             {
@@ -1528,7 +1528,7 @@ public class GamePanel : BasePanel
             }
             playerBattleDefine.Hp -= (int)finalDamage;
             GameObject demo = Commond.Instance.GetGameObjectResourceAndSetParent(FactoryType.UIFactory, "damageText", panels[8]);
-            demo.transform.position = battleBossPlayerTrans.position + new Vector3(Random.Range(-200, 200) * Tool.sceamFixed(), -100 * Tool.sceamFixed(), 0);
+            demo.transform.position = battleBossPlayerTrans.position + new Vector3(Random.Range(-200, 200) * Tool.screenFixed(), -100 * Tool.screenFixed(), 0);
             Text demoText = demo.GetComponent<Text>();
             if (demoText != null)
             {
@@ -1589,13 +1589,13 @@ public class GamePanel : BasePanel
             if (Random.Range(0f, 1f) < enemyUnitDefine.doubleAttackRate)
             {
                 yield return new WaitForSeconds(0.26f);
-                StartCoroutine(enemyBossAttak());
+                StartCoroutine(enemyBossAttack());
                 isEnemyLianJi = true;
             }
             else
             {
                 yield return new WaitForSeconds(0.26f);
-                StartCoroutine(playerBossAttak());
+                StartCoroutine(playerBossAttack());
                 isEnemyLianJi = false;
             }
             if (enemySkill != null)
@@ -2082,7 +2082,7 @@ public class GamePanel : BasePanel
         Commond.Instance.model.addCritAdd += 0.01f;
         Commond.Instance.model.addDef += 0.001f;
         SetPlayButtonPower();
-        ShowBooldBar();
+        ShowBloodBar();
         showWordText.text += "\n" + "<color=#0000ff>" + "你的等级上升了，属性值获得了提升。" + "</color>";
     }
 
@@ -2164,7 +2164,7 @@ public class GamePanel : BasePanel
         }
     }
     //获得数据
-    public UnitDefine GetHoleDefine()
+    public UnitDefine GetWholeDefine()
     {
         UnitDefine demo = new UnitDefine();
         demo.Hp = Commond.Instance.model.playerDefine.Hp + Commond.Instance.model.addHp;
@@ -2297,7 +2297,7 @@ public class GamePanel : BasePanel
     //设定战斗力
     public void SetPlayButtonPower()
     {
-        int power = Tool.GetUnitPower(GetHoleDefine());
+        int power = Tool.GetUnitPower(GetWholeDefine());
         playerButtonPowerText.text = power.ToString();
     }
 
@@ -2309,13 +2309,13 @@ public class GamePanel : BasePanel
             return;
         }
         playerBattleUseHp += num;
-        ShowBooldBar();
+        ShowBloodBar();
     }
 
     //刷新血条
-    public void ShowBooldBar()
+    public void ShowBloodBar()
     {
-        UnitDefine playDefine = GetHoleDefine();
+        UnitDefine playDefine = GetWholeDefine();
         playerMaxHp = playDefine.Hp;
         if (playerBattleUseHp > playerMaxHp)
         {
@@ -2412,56 +2412,56 @@ public class GamePanel : BasePanel
                 Commond.Instance.model.furyAtk += 5;
                 showWordText.text += "\n先祖赐予你" + "<color=#0000ff>" + "强击祝福" + "</color>" + "，攻击力增加" + 5 + "。";
                 SetPlayButtonPower();
-                ShowBooldBar();
+                ShowBloodBar();
                 break;
             case 2:
                 Commond.Instance.model.addDef += 0.015f;
                 Commond.Instance.model.furyDef += 0.015f;
                 showWordText.text += "\n先祖赐予你" + "<color=#0000ff>" + "防护祝福" + "</color>" + "，免伤增加" + 1.5f + "%" + "。";
                 SetPlayButtonPower();
-                ShowBooldBar();
+                ShowBloodBar();
                 break;
             case 3:
                 Commond.Instance.model.addCritRate += 0.02f;
                 Commond.Instance.model.furyCritRate += 0.02f;
                 showWordText.text += "\n先祖赐予你" + "<color=#0000ff>" + "狂化祝福" + "</color>" + "，暴击几率增加" + 2 + "%" + "。";
                 SetPlayButtonPower();
-                ShowBooldBar();
+                ShowBloodBar();
                 break;
             case 4:
                 Commond.Instance.model.addCritAdd += 0.125f;
                 Commond.Instance.model.furyCritAdd += 0.125f;
                 showWordText.text += "\n先祖赐予你" + "<color=#0000ff>" + "野蛮祝福" + "</color>" + "，暴击伤害增加" + 12.5f + "%" + "。";
                 SetPlayButtonPower();
-                ShowBooldBar();
+                ShowBloodBar();
                 break;
             case 5:
                 Commond.Instance.model.addDoubleAttackRate += 0.015f;
                 Commond.Instance.model.furyDoubleAttackRate += 0.015f;
                 showWordText.text += "\n先祖赐予你" + "<color=#0000ff>" + "迅捷祝福" + "</color>" + "，连击几率增加" + 1.5f + "%" + "。";
                 SetPlayButtonPower();
-                ShowBooldBar();
+                ShowBloodBar();
                 break;
             case 6:
                 Commond.Instance.model.addDodge += 0.0125f;
                 Commond.Instance.model.afuryDodge += 0.0125f;
                 showWordText.text += "\n先祖赐予你" + "<color=#0000ff>" + "灵巧祝福" + "</color>" + "，闪避概率增加" + 1.25f + "%" + "。";
                 SetPlayButtonPower();
-                ShowBooldBar();
+                ShowBloodBar();
                 break;
             case 7:
                 Commond.Instance.model.addHp += 30;
                 Commond.Instance.model.furyHp += 30;
                 showWordText.text += "\n先祖赐予你" + "<color=#0000ff>" + "生命祝福" + "</color>" + "，血量上限增加" + 30 + "。";
                 SetPlayButtonPower();
-                ShowBooldBar();
+                ShowBloodBar();
                 break;
             default:
                 Commond.Instance.model.addTrueDamage += 3;
                 Commond.Instance.model.furyTrueDamage += 3;
                 showWordText.text += "\n先祖赐予你" + "<color=#0000ff>" + "天罡祝福" + "</color>" + "，真实伤害增加" + 3 + "。";
                 SetPlayButtonPower();
-                ShowBooldBar();
+                ShowBloodBar();
                 break;
         }
     }
@@ -2470,7 +2470,7 @@ public class GamePanel : BasePanel
     public void OnShuXingButtonDown()
     {
         isMap = false;
-        UnitDefine demo = GetHoleDefine();
+        UnitDefine demo = GetWholeDefine();
         string showWord = "";
         string showWord2 = "";
         string showWord3 = "";
@@ -2495,7 +2495,7 @@ public class GamePanel : BasePanel
         shuxingText[5].text = "闪避几率:" + (demo.dodge * 100).ToString() + "%" + showWord3;
         shuxingText[6].text = "连击几率:" + (demo.doubleAttackRate * 100).ToString() + "%" + showWord2;
         shuxingText[7].text = "真实伤害:" + demo.trueDamage.ToString();
-        int power = Tool.GetUnitPower(GetHoleDefine());
+        int power = Tool.GetUnitPower(GetWholeDefine());
         shuxingText[8].text = "最终战斗力:" + power.ToString();
         shuxingText[13].text = "(先祖赐福：" + "最大血量" + Commond.Instance.model.furyHp.ToString() + " 攻击力" + Commond.Instance.model.furyAtk.ToString()
             + " 暴击几率" + (Commond.Instance.model.furyCritRate * 100).ToString() + "% "
@@ -2625,7 +2625,7 @@ public class GamePanel : BasePanel
                 // The check mark is reparented onto the equipped item's button and offset 100
                 // screen-scaled units to its right.
                 gouZi[0].SetParent(demo, false);
-                gouZi[0].localPosition = new Vector2(100f * Tool.sceamFixed(), 0);
+                gouZi[0].localPosition = new Vector2(100f * Tool.screenFixed(), 0);
             }
             else
             {
@@ -2679,7 +2679,7 @@ public class GamePanel : BasePanel
             {
                 Transform demo = armButtonMon.GetChild(Commond.Instance.model.myArm._id);
                 gouZi[1].SetParent(demo, false);
-                gouZi[1].localPosition = new Vector2(100f * Tool.sceamFixed(), 0);
+                gouZi[1].localPosition = new Vector2(100f * Tool.screenFixed(), 0);
             }
             else
             {
@@ -2727,7 +2727,7 @@ public class GamePanel : BasePanel
             {
                 Transform demo = skillButtonMon.GetChild(Commond.Instance.model.mySkill._id);
                 gouZi[2].SetParent(demo, false);
-                gouZi[2].localPosition = new Vector2(100f * Tool.sceamFixed(), 0);
+                gouZi[2].localPosition = new Vector2(100f * Tool.screenFixed(), 0);
             }
             else
             {
@@ -2780,7 +2780,7 @@ public class GamePanel : BasePanel
             {
                 Transform demo = toolButtonMon.GetChild(Commond.Instance.model.myTool._id);
                 gouZi[3].SetParent(demo, false);
-                gouZi[3].localPosition = new Vector2(100f * Tool.sceamFixed(), 0);
+                gouZi[3].localPosition = new Vector2(100f * Tool.screenFixed(), 0);
             }
             else
             {
@@ -2798,32 +2798,32 @@ public class GamePanel : BasePanel
     {
         Commond.Instance.model.myWeapon = Commond.Instance.model.weaponDefines[e._weaponButton.weapenId];
         gouZi[0].SetParent(e._weaponButton.transform, false);
-        gouZi[0].localPosition = new Vector2(100f * Tool.sceamFixed(), 0);
+        gouZi[0].localPosition = new Vector2(100f * Tool.screenFixed(), 0);
         SetPlayButtonPower();
-        ShowBooldBar();
+        ShowBloodBar();
     }
     //选择护甲
     public void ChoseArm(OnArmButtonDownEvent e)
     {
         Commond.Instance.model.myArm = Commond.Instance.model.armDefines[e._whichArm.armId];
         gouZi[1].SetParent(e._whichArm.transform, false);
-        gouZi[1].localPosition = new Vector2(100f * Tool.sceamFixed(), 0);
+        gouZi[1].localPosition = new Vector2(100f * Tool.screenFixed(), 0);
         SetPlayButtonPower();
-        ShowBooldBar();
+        ShowBloodBar();
     }
     //选择技能
     public void ChoseSkill(OnSkillButtonDownEvent e)
     {
         Commond.Instance.model.mySkill = Commond.Instance.model.skillDefines[e._skillButton.skillId];
         gouZi[2].SetParent(e._skillButton.transform, false);
-        gouZi[2].localPosition = new Vector2(100f * Tool.sceamFixed(), 0);
+        gouZi[2].localPosition = new Vector2(100f * Tool.screenFixed(), 0);
     }
     //选择道具
     public void ChoseTool(OnToolButtonDownEvent e)
     {
         Commond.Instance.model.myTool = Commond.Instance.model.toolDefines[e._toolButton.toolId];
         gouZi[3].SetParent(e._toolButton.transform, false);
-        gouZi[3].localPosition = new Vector2(100f * Tool.sceamFixed(), 0);
+        gouZi[3].localPosition = new Vector2(100f * Tool.screenFixed(), 0);
     }
 
     //隐藏装备
@@ -3309,7 +3309,7 @@ public class GamePanel : BasePanel
         {
             OnPlayerDead();
         }
-        ShowBooldBar();
+        ShowBloodBar();
     }
     //随机事件
     public void IntoSuiJi(OnSuiJiEvent e)
@@ -3326,7 +3326,7 @@ public class GamePanel : BasePanel
             playerBattleUseHp = playerMaxHp;
         }
         showWordText.text += "\n你喝下泉水，一道光芒照在你身上，回复" + hurt.ToString() + "点HP";
-        ShowBooldBar();
+        ShowBloodBar();
     }
     //赌博事件
     public void DuBoJi(DuBoJiEvent e)
@@ -3433,7 +3433,7 @@ public class GamePanel : BasePanel
         }
         Commond.Instance.model.zhufuCount = 5;
         SetPlayButtonPower();
-        ShowBooldBar();
+        ShowBloodBar();
     }
     //消耗祝福
     public void CostZhuFu()
@@ -3602,7 +3602,7 @@ public class GamePanel : BasePanel
         playerBattleUseHp = Commond.Instance.model.playerUseHp;
         taskButtonImage.color = Color.white;
         SetPlayButtonPower();
-        ShowBooldBar();
+        ShowBloodBar();
         BuildMap();
     }
     //挑战BOSS
@@ -3646,7 +3646,7 @@ public class GamePanel : BasePanel
         enemyMaxHp = enemyUnitDefine.Hp;
         EnemeyBossBloodBar.sizeDelta = new Vector2(960, 100);
         enemySkill = SkillFactory.Create("Skill" + demoBossDefine.skill.ToString());
-        playerBattleDefine = GetHoleDefine();
+        playerBattleDefine = GetWholeDefine();
         playerMaxHp = playerBattleDefine.Hp;
         if (playerBattleDefine.Hp > playerBattleUseHp)
         {
@@ -3726,21 +3726,21 @@ public class GamePanel : BasePanel
         isMap = true;
         panels[13].transform.position = new Vector2(-3000, -3000);
         Commond.Instance.model.ResetAdd();
-        UnitDefine playDefine = GetHoleDefine();
+        UnitDefine playDefine = GetWholeDefine();
         playerBattleDefine.Hp = playDefine.Hp;
         playerBattleUseHp = playDefine.Hp;
         SetPlayButtonPower();
-        ShowBooldBar();
+        ShowBloodBar();
     }
     public void GuangGaoOver()
     {
         isMap = true;
         panels[13].transform.position = new Vector2(-3000, -3000);
-        UnitDefine playDefine = GetHoleDefine();
+        UnitDefine playDefine = GetWholeDefine();
         playerBattleDefine.Hp = playDefine.Hp;
         playerBattleUseHp = playDefine.Hp;
         SetPlayButtonPower();
-        ShowBooldBar();
+        ShowBloodBar();
     }
     //失败返回
     public void DeadBackManuButtonDown()
@@ -3906,7 +3906,7 @@ public class GamePanel : BasePanel
             playerBattleUseHp -= damage;
             showWordText.text += "\n你受到了" + e._showWord + "伤害，损失" + damage.ToString() + "点HP";
             GameObject demo = Commond.Instance.GetGameObjectResourceAndSetParent(FactoryType.UIFactory, "damageText", transform);
-            demo.transform.position = playerTrans.position + new Vector3(Random.Range(-100, 100) * Tool.sceamFixed(), 75 * Tool.sceamFixed(), 0);
+            demo.transform.position = playerTrans.position + new Vector3(Random.Range(-100, 100) * Tool.screenFixed(), 75 * Tool.screenFixed(), 0);
             Text demoText = demo.GetComponent<Text>();
             if (demoText != null)
             {
@@ -3916,7 +3916,7 @@ public class GamePanel : BasePanel
             {
                 OnPlayerDead();
             }
-            ShowBooldBar();
+            ShowBloodBar();
         }
     }
     //初次游戏弹出的窗口

@@ -36,7 +36,7 @@ namespace CanvasBasedScripts.GameScene
 
         public override void ExitScene()
         {
-            gamePanel.DestoryPanel();
+            gamePanel.DestroyPanel();
         }
     }
 }

@@ -22,7 +22,7 @@ namespace CanvasBasedScripts.GameScene
 
         public override void ExitScene()
         {
-            manuPanel.DestoryPanel();
+            manuPanel.DestroyPanel();
         }
     }
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 public class Tool
 {
     //以1080宽为基准的缩放
-    public static float sceamFixed()
+    public static float screenFixed()
     {
         return Screen.width / 1080f;
     }

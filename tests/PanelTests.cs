@@ -84,7 +84,7 @@ public class PanelTests
         object[] equipped = { m.myWeapon, m.myArm, m.mySkill, m.myTool };
         Assert.Equal(new object[] { m.weaponDefines[3], m.armDefines[3], m.skillDefines[3], m.toolDefines[3] }[panel - 1], equipped[panel - 1]);
         Assert.Equal(buttons.GetChild(3), mark.parent);
-        UnitDefine whole = play.Panel.GetHoleDefine();
+        UnitDefine whole = play.Panel.GetWholeDefine();
         Assert.Equal(Tool.GetUnitPower(whole).ToString(), play.Panel.playerButtonPowerText.text);
         Assert.Equal(250f * play.Panel.playerBattleUseHp / whole.Hp, play.Panel.playerButtonBloodBar.sizeDelta.x, 3);
         play.Do("click " + G + " Hide" + kind + "Panel");
@@ -304,16 +304,16 @@ public class PanelTests
     public void ChestsComeInFourFormsAndATapPoolsOne()
     {
         using Play play = new Play();
-        Chest.CreatAChest();
-        Chest.CreatAChest(new Vector2(5, 6));
-        Chest.CreatAChest(Chest.ChestLevel.BEST, Chest.ChestState.LOCK);
-        Chest.CreatAChest(Chest.ChestLevel.GOOD, Chest.ChestState.UNDERRIDDLE, new Vector2(7, 8));
+        Chest.CreateAChest();
+        Chest.CreateAChest(new Vector2(5, 6));
+        Chest.CreateAChest(Chest.ChestLevel.BEST, Chest.ChestState.LOCK);
+        Chest.CreateAChest(Chest.ChestLevel.GOOD, Chest.ChestState.UNDERRIDDLE, new Vector2(7, 8));
         Chest[] chests = Host.Roots.Select(g => g.GetComponent<Chest>()).Where(c => c != null).ToArray();
         Assert.Equal(new[] { "NORMAL UNLOCK (0, 0, 0)", "NORMAL UNLOCK (5, 6, 0)", "BEST LOCK (0, 0, 0)", "GOOD UNDERRIDDLE (7, 8, 0)" },
             chests.Select(c => c.GetChestLevel + " " + c.GetChestState + " " + c.transform.position));
         chests[2].gameObject.SendMessage("OnMouseDown");
         Assert.False(chests[2].gameObject.activeSelf);
-        Chest.CreatAChest();
+        Chest.CreateAChest();
         Assert.True(chests[2].gameObject.activeSelf);
         Assert.Equal(Chest.ChestLevel.NORMAL, chests[2].GetChestLevel);
         Assert.Equal(4, Host.Roots.Count(g => g.GetComponent<Chest>() != null));
