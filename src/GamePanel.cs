@@ -300,50 +300,50 @@ public class GamePanel : BasePanel
     {
         //地图类型
         int levelType = (Commond.Instance.model.nowMap + 1) / 5;
-        int lenth;
-        int weith;
+        int length;
+        int width;
         switch (levelType)
         {
             case 0:
-                // lenth is the number of cells per column and weith the number of columns (see the
-                // i / lenth split below). For example, 6 x 7 gives 42 cells.
-                lenth = 6;
-                weith = 6;
+                // length is the number of cells per column and width the number of columns (see the
+                // i / length split below). For example, 6 x 7 gives 42 cells.
+                length = 6;
+                width = 6;
                 break;
             case 1:
-                lenth = 6;
-                weith = 7;
+                length = 6;
+                width = 7;
                 break;
             case 2:
-                lenth = 7;
-                weith = 7;
+                length = 7;
+                width = 7;
                 break;
             case 3:
-                lenth = 5;
-                weith = 11;
+                length = 5;
+                width = 11;
                 break;
             case 4:
-                lenth = 10;
-                weith = 6;
+                length = 10;
+                width = 6;
                 break;
             case 5:
-                lenth = 8;
-                weith = 8;
+                length = 8;
+                width = 8;
                 break;
             default:
-                lenth = 7;
-                weith = 10;
+                length = 7;
+                width = 10;
                 break;
         }
-        FlashMapButton(lenth, weith);
+        FlashMapButton(length, width);
     }
 
     //创建按钮
-    public void FlashMapButton(int lenth, int weith)
+    public void FlashMapButton(int length, int width)
     {
         // Returns before the old buttons are cleared, so a bad size leaves the previous map in
         // place.
-        if (lenth <= 0 || weith <= 0)
+        if (length <= 0 || width <= 0)
         {
             return;
         }
@@ -372,24 +372,24 @@ public class GamePanel : BasePanel
         {
             Commond.Instance.model.nowMap = 27;
         }
-        int size = lenth * weith;
+        int size = length * width;
         // A null entry means the cell has no assignment yet. Every placement below retries until
         // it lands on a null cell.
         string[] places = new string[size];
-        int wher = Random.Range(0, size);
+        int whereBoss = Random.Range(0, size);
 
         //生成BOSS、出口与玩家坐标
-        places[wher] = "Boss";
-        int where;
+        places[whereBoss] = "Boss";
+        int whereExit;
         // The reroll loops end only while free cells remain. The specials use at most 8 cells
         // (boss, exit, start, shop, gold shop, two springs, tower), and the smallest grid here has
         // 30.
         do
         {
-            where = Random.Range(0, size);
+            whereExit = Random.Range(0, size);
         }
-        while (places[where] != null);
-        places[where] = "Exit";
+        while (places[whereExit] != null);
+        places[whereExit] = "Exit";
 
 
         int wherePlayer = UnityEngine.Random.Range(0, size);
@@ -424,34 +424,34 @@ public class GamePanel : BasePanel
         //创建童子泉水
         if (Random.Range(0, 100) < 80)
         {
-            int whereGold = Random.Range(0, size);
-            while (places[whereGold] != null)
+            int whereQuanShui = Random.Range(0, size);
+            while (places[whereQuanShui] != null)
             {
-                whereGold = Random.Range(0, size);
+                whereQuanShui = Random.Range(0, size);
             }
-            places[whereGold] = "QuanShui";
+            places[whereQuanShui] = "QuanShui";
         }
         else
         {
             for (int i = 0; i < 2; i++)
             {
-                int whereGold = Random.Range(0, size);
-                while (places[whereGold] != null)
+                int whereQuanShui = Random.Range(0, size);
+                while (places[whereQuanShui] != null)
                 {
-                    whereGold = Random.Range(0, size);
+                    whereQuanShui = Random.Range(0, size);
                 }
-                places[whereGold] = "QuanShui";
+                places[whereQuanShui] = "QuanShui";
             }
         }
         //创造邓塔
         if (Random.Range(0, 100) < 70)
         {
-            int whereGold = Random.Range(0, size);
-            while (places[whereGold] != null)
+            int whereDengTa = Random.Range(0, size);
+            while (places[whereDengTa] != null)
             {
-                whereGold = Random.Range(0, size);
+                whereDengTa = Random.Range(0, size);
             }
-            places[whereGold] = "DengTa";
+            places[whereDengTa] = "DengTa";
         }
         //创建玩家路径
         for (int i = 0; i < places.Length; i++)
@@ -502,8 +502,7 @@ public class GamePanel : BasePanel
             }
         }
         // CreateLv
-        GameObject size2 = null;
-        List<GameObject> places2 = new List<GameObject>();
+        GameObject bornButton = null;
 
         for (int i = 0; i < places.Length; i++)
         {
@@ -533,8 +532,7 @@ public class GamePanel : BasePanel
                                 // A map's boss is bossDefines[nowMap]. Entries 28–32 of the same
                                 // table are the challenge and final bosses used by Use_Tool and
                                 // ExitButton.
-                                int bossTypeIndex = Commond.Instance.model.nowMap;
-                                UnitDefine demoUnitDefine = Commond.Instance.model.bossDefines[bossTypeIndex];
+                                UnitDefine demoUnitDefine = Commond.Instance.model.bossDefines[Commond.Instance.model.nowMap];
                                 bossScript._unitDefine.unitID = demoUnitDefine.unitID;
                                 bossScript._unitDefine.unitName = demoUnitDefine.unitName;
                                 // Each stat gets its own ±10% roll. Only atk and Hp also take
@@ -567,7 +565,7 @@ public class GamePanel : BasePanel
                     case "Born":
                         {
                             newThing = Commond.Instance.GetUIResource(FactoryType.UIFactory, "EnptyButton");
-                            size2 = newThing;
+                            bornButton = newThing;
                             break;
                         }
                     case "Shop":
@@ -660,25 +658,24 @@ public class GamePanel : BasePanel
 
             if (newThing != null)
             {
-                // Cell i goes to column i / lenth and row i % lenth. With lenth 6, cell 13 lands
+                // Cell i goes to column i / length and row i % length. With length 6, cell 13 lands
                 // at (2, 1), offset 2·310 and 1·310 screen-scaled units from the container.
-                int lenthW = i / lenth;
-                int weithH = i % lenth;
+                int column = i / length;
+                int row = i % length;
                 // Parented without keeping world position. The world position is then set
                 // explicitly from the container, scaled by Tool.screenFixed().
                 newThing.transform.SetParent(buttonsMon, false);
-                Vector2 size3 = buttonsMon.transform.position;
-                newThing.transform.position = size3 + 310f * Tool.screenFixed() * new Vector2(lenthW, weithH);
-                places2.Add(newThing);
+                Vector2 origin = buttonsMon.transform.position;
+                newThing.transform.position = origin + 310f * Tool.screenFixed() * new Vector2(column, row);
             }
         }
         // MakePlayerPlace
-        if (size2 != null)
+        if (bornButton != null)
         {
             // Moves the container by minus the start cell's local position, so the start cell sits
             // at the container parent's origin. Each move in OnPlaceButtonDown shifts the
             // container the same way.
-            Vector2 playerPlace = size2.transform.localPosition;
+            Vector2 playerPlace = bornButton.transform.localPosition;
             buttonsMon.transform.localPosition = -playerPlace;
         }
         if (miWu != null)
@@ -875,8 +872,8 @@ public class GamePanel : BasePanel
         {
             enemySkill.OnStartBattle(ref enemyUnitDefine.Hp, ref enemyMaxHp, () =>
            {
-               float enemHpRate = enemyUnitDefine.Hp / (float)enemyMaxHp;
-               EnemeyBossBloodBar.sizeDelta = new Vector2(960 * enemHpRate, 100);
+               float enemyHpRate = enemyUnitDefine.Hp / (float)enemyMaxHp;
+               EnemeyBossBloodBar.sizeDelta = new Vector2(960 * enemyHpRate, 100);
            });
         }
 
@@ -938,8 +935,8 @@ public class GamePanel : BasePanel
         {
             enemySkill.OnStartBattle(ref enemyUnitDefine.Hp, ref enemyMaxHp, () =>
             {
-                float enemHpRate = enemyUnitDefine.Hp / (float)enemyMaxHp;
-                EnemeyBloodBar.sizeDelta = new Vector2(400 * enemHpRate, 400);
+                float enemyHpRate = enemyUnitDefine.Hp / (float)enemyMaxHp;
+                EnemeyBloodBar.sizeDelta = new Vector2(400 * enemyHpRate, 400);
             });
         }
         ChoseStartAttack();
@@ -1417,8 +1414,8 @@ public class GamePanel : BasePanel
                         {
                             enemyUnitDefine.Hp = enemyMaxHp;
                         }
-                        float enemHpRate = enemyUnitDefine.Hp / (float)enemyMaxHp;
-                        EnemeyBloodBar.sizeDelta = new Vector2(400 * enemHpRate, 400);
+                        float enemyHpRate = enemyUnitDefine.Hp / (float)enemyMaxHp;
+                        EnemeyBloodBar.sizeDelta = new Vector2(400 * enemyHpRate, 400);
                     });
                 }
                 if (playerSkill != null)
@@ -1555,8 +1552,8 @@ public class GamePanel : BasePanel
                         {
                             enemyUnitDefine.Hp = enemyMaxHp;
                         }
-                        float enemHpRate = enemyUnitDefine.Hp / (float)enemyMaxHp;
-                        EnemeyBossBloodBar.sizeDelta = new Vector2(960 * enemHpRate, 100);
+                        float enemyHpRate = enemyUnitDefine.Hp / (float)enemyMaxHp;
+                        EnemeyBossBloodBar.sizeDelta = new Vector2(960 * enemyHpRate, 100);
                     });
                 }
                 if (playerSkill != null)
@@ -1666,8 +1663,8 @@ public class GamePanel : BasePanel
             return;
         }
 
-        int wther = Random.Range(0, haveThing.Count);
-        EatThing(Commond.Instance.model.toolDefines[haveThing[wther]]);
+        int which = Random.Range(0, haveThing.Count);
+        EatThing(Commond.Instance.model.toolDefines[haveThing[which]]);
     }
 
 
@@ -3177,8 +3174,7 @@ public class GamePanel : BasePanel
     //出售
     public void ShopThingSellButtonDown(OnShopThingSellButtonDownEvent e)
     {
-        int whichCost = e._shopSellThingButton.cost;
-        Commond.Instance.model.money += whichCost;
+        Commond.Instance.model.money += e._shopSellThingButton.cost;
         moneyText.text = Commond.Instance.model.money.ToString();
         if (e._shopSellThingButton.whichKindThing == 0)
         {
@@ -3512,12 +3508,12 @@ public class GamePanel : BasePanel
                 {
                     demo.isBoss = true;
                     demo._taskNameText.text = "击杀 " + Commond.Instance.model.bossDefines[i].unitName + "2次";
-                    int pingcun = Commond.Instance.model.bossKillnum[i];
-                    demo._taskCountText.text = "(" + pingcun.ToString() + "/2" + ")";
-                    int deValye = i / 10 + 1;
-                    demo._taskGetText.text = "奖励:" + deValye.ToString() + "金币";
+                    int killCount = Commond.Instance.model.bossKillnum[i];
+                    demo._taskCountText.text = "(" + killCount.ToString() + "/2" + ")";
+                    int reward = i / 10 + 1;
+                    demo._taskGetText.text = "奖励:" + reward.ToString() + "金币";
                     demo.whichChengJiu = i;
-                    if (pingcun >= 2)
+                    if (killCount >= 2)
                     {
                         demo.ShowUpBoss();
                     }
@@ -3543,12 +3539,12 @@ public class GamePanel : BasePanel
                 {
                     demo.isBoss = false;
                     demo._taskNameText.text = "击杀 " + Commond.Instance.model.unitDefines[i].unitName + "5次";
-                    int pingcun = Commond.Instance.model.monsterKillnum[i];
-                    demo._taskCountText.text = "(" + pingcun.ToString() + "/5" + ")";
-                    int deValye = ((int)i / 5 + 1) * 7;
-                    demo._taskGetText.text = "奖励:" + deValye.ToString() + "铜币";
+                    int killCount = Commond.Instance.model.monsterKillnum[i];
+                    demo._taskCountText.text = "(" + killCount.ToString() + "/5" + ")";
+                    int reward = (i / 5 + 1) * 7;
+                    demo._taskGetText.text = "奖励:" + reward.ToString() + "铜币";
                     demo.whichChengJiu = i;
-                    if (pingcun >= 5)
+                    if (killCount >= 5)
                     {
                         demo.ShowUp();
                     }
@@ -3580,7 +3576,7 @@ public class GamePanel : BasePanel
         }
         else
         {
-            int reward = ((int)e.whichTask / 5 + 1) * 7;
+            int reward = (e.whichTask / 5 + 1) * 7;
             Commond.Instance.model.money += reward;
             moneyText.text = Commond.Instance.model.money.ToString();
             Commond.Instance.model.isMonsterGet[e.whichTask] = true;
@@ -3685,8 +3681,8 @@ public class GamePanel : BasePanel
         {
             enemySkill.OnStartBattle(ref enemyUnitDefine.Hp, ref enemyMaxHp, () =>
              {
-                 float enemHpRate = enemyUnitDefine.Hp / (float)enemyMaxHp;
-                 EnemeyBossBloodBar.sizeDelta = new Vector2(960 * enemHpRate, 100);
+                 float enemyHpRate = enemyUnitDefine.Hp / (float)enemyMaxHp;
+                 EnemeyBossBloodBar.sizeDelta = new Vector2(960 * enemyHpRate, 100);
              });
         }
         yield return new WaitForSeconds(0.05f);
