@@ -30,12 +30,12 @@ public class AndroidAdController : MonoBehaviour
 
         if (csjAdControllerInsta == null)
         {
-            GameObject temp = new GameObject();
+            GameObject controllerObject = new GameObject();
             // If native code reaches the callbacks by object name through UnitySendMessage, this
             // name must stay unchanged.
-            temp.name = "CSJAdController";
-            DontDestroyOnLoad(temp);
-            csjAdControllerInsta = temp.AddComponent<AndroidAdController>();
+            controllerObject.name = "CSJAdController";
+            DontDestroyOnLoad(controllerObject);
+            csjAdControllerInsta = controllerObject.AddComponent<AndroidAdController>();
         }
 
         return csjAdControllerInsta;

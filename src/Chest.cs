@@ -44,8 +44,8 @@ public class Chest : MonoBehaviour {
     /// </summary>
     public static void CreateAChest()
     {
-        GameObject temp = Commond.Instance.GetGameObjectResource("Chest");
-        Chest chest = temp.GetComponent<Chest>();
+        GameObject chestObject = Commond.Instance.GetGameObjectResource("Chest");
+        Chest chest = chestObject.GetComponent<Chest>();
         if (chest)
         {
             chest.chestLevel = ChestLevel.NORMAL;
@@ -56,31 +56,31 @@ public class Chest : MonoBehaviour {
             Debug.LogError("没有找到Chest组件");
             // An object fetched without a Chest component is destroyed rather than left in the
             // scene.
-            Destroy(temp);
+            Destroy(chestObject);
         }
     }
 
     public static void CreateAChest(Vector2 place)
     {
-        GameObject temp = Commond.Instance.GetGameObjectResource("Chest");
-        Chest chest = temp.GetComponent<Chest>();
+        GameObject chestObject = Commond.Instance.GetGameObjectResource("Chest");
+        Chest chest = chestObject.GetComponent<Chest>();
         if (chest)
         {
             chest.chestLevel = ChestLevel.NORMAL;
             chest.chestState = ChestState.UNLOCK;
-            temp.transform.position = place;
+            chestObject.transform.position = place;
         }
         else
         {
             Debug.LogError("没有找到Chest组件");
-            Destroy(temp);
+            Destroy(chestObject);
         }
     }
 
     public static void CreateAChest(ChestLevel chestLevel,ChestState chestState)
     {
-        GameObject temp = Commond.Instance.GetGameObjectResource("Chest");
-        Chest chest = temp.GetComponent<Chest>();
+        GameObject chestObject = Commond.Instance.GetGameObjectResource("Chest");
+        Chest chest = chestObject.GetComponent<Chest>();
         if (chest)
         {
             chest.InitChest(chestLevel, chestState);
@@ -88,23 +88,23 @@ public class Chest : MonoBehaviour {
         else
         {
             Debug.LogError("没有找到Chest组件");
-            Destroy(temp);
+            Destroy(chestObject);
         }
     }
 
     public static void CreateAChest(ChestLevel chestLevel, ChestState chestState, Vector2 place)
     {
-        GameObject temp = Commond.Instance.GetGameObjectResource("Chest");
-        Chest chest = temp.GetComponent<Chest>();
+        GameObject chestObject = Commond.Instance.GetGameObjectResource("Chest");
+        Chest chest = chestObject.GetComponent<Chest>();
         if (chest)
         {
             chest.InitChest(chestLevel, chestState);
-            temp.transform.position = place;
+            chestObject.transform.position = place;
         }
         else
         {
             Debug.LogError("没有找到Chest组件");
-            Destroy(temp);
+            Destroy(chestObject);
         }
     }
 

@@ -28,7 +28,7 @@ public class Commond
     public AudioSourceMagager audioSourceMagager;
     public UIManager uiManager;
 
-    private Dictionary<FactoryType, Dictionary<string, List<GameObject>>> factorys = new Dictionary<FactoryType, Dictionary<string, List<GameObject>>>();
+    private Dictionary<FactoryType, Dictionary<string, List<GameObject>>> factories = new Dictionary<FactoryType, Dictionary<string, List<GameObject>>>();
     private Dictionary<string, List<GameObject>> defaultFactory = new Dictionary<string, List<GameObject>>();
 
     private Commond()
@@ -42,11 +42,11 @@ public class Commond
 
     private Dictionary<string, List<GameObject>> GetFactory(FactoryType type)
     {
-        if (!factorys.ContainsKey(type))
+        if (!factories.ContainsKey(type))
         {
-            factorys.Add(type, new Dictionary<string, List<GameObject>>());
+            factories.Add(type, new Dictionary<string, List<GameObject>>());
         }
-        return factorys[type];
+        return factories[type];
     }
 
     //从对象池取出，没有则从Resources/Prefabs加载

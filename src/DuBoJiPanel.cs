@@ -20,7 +20,7 @@ public class DuBoJiPanel : MonoBehaviour
 
     void OnEnable()
     {
-        BilidDuBo();
+        BuildDuBo();
 
         isChou = false;
         hideButtonObj.SetActive(true);
@@ -30,7 +30,7 @@ public class DuBoJiPanel : MonoBehaviour
     /// Runs on every enable, so each opening gets fresh reels. The arrays are sized 3, so pivots
     /// must not hold more than three.
     /// </summary>
-    void BilidDuBo()
+    void BuildDuBo()
     {
         _kaCount = new int[3];
         _lastList = new int[3];
@@ -52,36 +52,36 @@ public class DuBoJiPanel : MonoBehaviour
                     // Odds out of 100: id 0 ("777") 5%, 6 25%, 5 22%, 4 18%, 3 12%, 2 10%, 1
                     // 8%.
                     int rand = Random.Range(0, 100);
-                    int itemName;
+                    int cardId;
                     if (rand < 5)
                     {
-                        itemName = 0;
+                        cardId = 0;
                     }
                     else if (rand < 30)
                     {
-                        itemName = 6;
+                        cardId = 6;
                     }
                     else if (rand < 52)
                     {
-                        itemName = 5;
+                        cardId = 5;
                     }
                     else if (rand < 70)
                     {
-                        itemName = 4;
+                        cardId = 4;
                     }
                     else if (rand < 82)
                     {
-                        itemName = 3;
+                        cardId = 3;
                     }
                     else if (rand < 92)
                     {
-                        itemName = 2;
+                        cardId = 2;
                     }
                     else
                     {
-                        itemName = 1;
+                        cardId = 1;
                     }
-                    switch (itemName)
+                    switch (cardId)
                     {
                         case 0:
                             t.text = "777";
@@ -109,7 +109,7 @@ public class DuBoJiPanel : MonoBehaviour
                     // Only the last card matters. A card without Text leaves its slot at 0.
                     if (j == count - 1)
                     {
-                        _lastList[i] = itemName;
+                        _lastList[i] = cardId;
                     }
                 }
             }
@@ -147,17 +147,17 @@ public class DuBoJiPanel : MonoBehaviour
             }
         }
         float normalTime = maxTime * 0.5f;
-        float skillTime = normalTime * Random.Range(0.7f, 1f);
-        float mustTime = normalTime * Random.Range(0.7f, 1f);
+        float leftTime = normalTime * Random.Range(0.7f, 1f);
+        float rightTime = normalTime * Random.Range(0.7f, 1f);
 
-        pivots[0].DOLocalMoveY(300 * _kaCount[0], skillTime);
+        pivots[0].DOLocalMoveY(300 * _kaCount[0], leftTime);
         // Only the middle reel pays out. The outer reels never run longer than it, so all have
         // stopped by then.
         pivots[1].DOLocalMoveY(300 * _kaCount[1], normalTime).OnComplete(delegate ()
         {
             StartCoroutine(AddJiangLi());
         });
-        pivots[2].DOLocalMoveY(300 * _kaCount[2], mustTime);
+        pivots[2].DOLocalMoveY(300 * _kaCount[2], rightTime);
     }
 
     public IEnumerator AddJiangLi()

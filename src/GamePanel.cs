@@ -3258,18 +3258,18 @@ public class GamePanel : BasePanel
     //按下购买按钮
     public void SkillThingButtonDown(OnGoldThingButtonDownEvent e)
     {
-        if (Commond.Instance.model.gold < e._shopThingButton.cost)
+        if (Commond.Instance.model.gold < e._goldThingButton.cost)
         {
             showWordText.text += "\n金币不足，无法购买。";
             return;
         }
         else
         {
-            Commond.Instance.model.gold -= e._shopThingButton.cost;
+            Commond.Instance.model.gold -= e._goldThingButton.cost;
             goldText.text = Commond.Instance.model.gold.ToString();
         }
-        Commond.Instance.model.skills[e._shopThingButton.whichSkill] = true;
-        Commond.Instance.PushGameObjectToFactory(FactoryType.UIFactory, e._shopThingButton.gameObject, false);
+        Commond.Instance.model.skills[e._goldThingButton.whichSkill] = true;
+        Commond.Instance.PushGameObjectToFactory(FactoryType.UIFactory, e._goldThingButton.gameObject, false);
     }
     //关闭商店
     public void CloseGold()
@@ -3887,7 +3887,7 @@ public class GamePanel : BasePanel
     }
 
     /// <summary>
-    /// Hazard damage = nowMap × _addDamage + _baseDamege, and it applies only while no overlay is
+    /// Hazard damage = nowMap × _addDamage + _baseDamage, and it applies only while no overlay is
     /// open. Example: map 6, add 5, base 20 → 50.
     /// </summary>
     public void DoDamagePosion(OnPosionEvent e)
@@ -3898,7 +3898,7 @@ public class GamePanel : BasePanel
         }
         if (playerBattleUseHp > 0)
         {
-            int damage = Commond.Instance.model.nowMap * e._addDamage + e._baseDamege;
+            int damage = Commond.Instance.model.nowMap * e._addDamage + e._baseDamage;
             playerBattleUseHp -= damage;
             showWordText.text += "\n你受到了" + e._showWord + "伤害，损失" + damage.ToString() + "点HP";
             GameObject demo = Commond.Instance.GetGameObjectResourceAndSetParent(FactoryType.UIFactory, "damageText", transform);

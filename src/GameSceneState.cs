@@ -15,16 +15,16 @@ namespace CanvasBasedScripts.GameScene
 
         public override void EnterScene()
         {
-            bool isRoad = PlayerPrefs.GetInt("IsRoad") == 1;
+            bool isLoad = PlayerPrefs.GetInt("IsRoad") == 1;
             Commond.Instance.model = new Model();
-            if (isRoad)
+            if (isLoad)
             {
                 Commond.Instance.model.LoadData();
             }
             gamePanel = Commond.Instance.GetGameObjectResourceAndSetParent(FactoryType.UIFactory, "GamePanel", GameObject.Find("Canvas").transform).GetComponent<GamePanel>();
             gamePanel.InitPanel();
             gamePanel.SetUp();
-            if (isRoad)
+            if (isLoad)
             {
                 gamePanel.SetPlayerNameLoading();
             }

@@ -6,10 +6,10 @@ using MelsaTec;
 /// </summary>
 public class OnGoldThingButtonDownEvent : Event
 {
-    public GoldThingButton _shopThingButton;
+    public GoldThingButton _goldThingButton;
 
-    public OnGoldThingButtonDownEvent(GoldThingButton stb)
+    public OnGoldThingButtonDownEvent(GoldThingButton button)
     {
-        _shopThingButton = stb;
+        _goldThingButton = button;
     }
 }

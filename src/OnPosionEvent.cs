@@ -7,13 +7,13 @@ using MelsaTec;
 public class OnPosionEvent : Event
 {
     public int _addDamage;
-    public int _baseDamege;
+    public int _baseDamage;
     public string _showWord;
 
     public OnPosionEvent(int adddamage, int basedamage, string showWord)
     {
         _addDamage = adddamage;
-        _baseDamege = basedamage;
+        _baseDamage = basedamage;
         _showWord = showWord;
     }
 }

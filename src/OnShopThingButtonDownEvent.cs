@@ -8,8 +8,8 @@ public class OnShopThingButtonDownEvent : Event
 {
     public ShopThingButton _shopThingButton;
 
-    public OnShopThingButtonDownEvent(ShopThingButton stb)
+    public OnShopThingButtonDownEvent(ShopThingButton button)
     {
-        _shopThingButton = stb;
+        _shopThingButton = button;
     }
 }

@@ -8,8 +8,8 @@ public class OnShopThingSellButtonDownEvent : Event
 {
     public ShopThingSellButton _shopSellThingButton;
 
-    public OnShopThingSellButtonDownEvent(ShopThingSellButton srsb)
+    public OnShopThingSellButtonDownEvent(ShopThingSellButton button)
     {
-        _shopSellThingButton = srsb;
+        _shopSellThingButton = button;
     }
 }

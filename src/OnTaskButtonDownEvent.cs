@@ -8,9 +8,9 @@ public class OnTaskButtonDownEvent : Event
 {
     public int whichTask;
     public bool isBoss;
-    public OnTaskButtonDownEvent(int aTask, bool shibushi)
+    public OnTaskButtonDownEvent(int whichTask, bool isBoss)
     {
-        whichTask = aTask;
-        isBoss = shibushi;
+        this.whichTask = whichTask;
+        this.isBoss = isBoss;
     }
 }

@@ -7,8 +7,8 @@ using MelsaTec;
 public class OnTelentButtonDownEvent : Event
 {
     public int whichTelent;
-    public OnTelentButtonDownEvent(int t)
+    public OnTelentButtonDownEvent(int whichTelent)
     {
-        whichTelent = t;
+        this.whichTelent = whichTelent;
     }
 }

@@ -5,7 +5,7 @@ public class Skill42 : SkillBase
     private bool isDoubleAttack;
     private int addA;
     private int added;
-    public override void OnStartBattle(ref int arg1, ref int arg2, Action Act)
+    public override void OnStartBattle(ref int arg1, ref int arg2, Action action)
     {
         addA = (int)(user.atk * 0.6f);
     }

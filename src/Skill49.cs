@@ -8,9 +8,9 @@ public class Skill49 : SkillBase
         if (user.dodge > 0.75f)
         {
             // Dodge above 0.75 is converted to critAdd at 6x, so 0.9 dodge gives +0.9 critAdd.
-            float temp = user.dodge - 0.75f;
+            float overflow = user.dodge - 0.75f;
             user.dodge = 0.75f;
-            user.critAdd += temp * 6f;
+            user.critAdd += overflow * 6f;
         }
     }
 

@@ -13,7 +13,7 @@ public class SkillBase
     /// The ref arguments let a skill rewrite the caller's values; skills that change them call
     /// action afterwards.
     /// </summary>
-    public virtual void OnStartBattle(ref int arg1, ref int arg2,Action Act) { }
+    public virtual void OnStartBattle(ref int arg1, ref int arg2,Action action) { }
     public virtual void OnStartAttack() { }
     public virtual void OnAfterAttack() { }
 
